@@ -36,7 +36,7 @@ public class MovingControllerAndroid : MonoBehaviour
         controlPanel.transform.position = position;
 
         OriginalPosition = position;
-        controlPipka.transform.localPosition = OriginalPosition;
+        controlPipka.transform.position = OriginalPosition;
     }
 
     private void MoveJoystic(Vector2 position, TwilightAnimation twaika)

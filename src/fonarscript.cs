@@ -3,7 +3,8 @@
  * listed room is active, aims each Light by mouse or touch drag inside a rotation band, mirrors it
  * to the hero's facing, and swaps the Light and Dark objects by the on/off state. Aiming needs
  * check, which is set by clicking the collider with a mouse or by a touch whose world x lies
- * between minX and maxX.
+ * between minX and maxX. Inside the band, holding keyup or keydown (the console menu's FonarKeyUp
+ * and FonarKeyDown, ] and [ by default) turns the beam up or down at speed degrees per second.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -108,6 +109,9 @@ public class fonarscript : MonoBehaviour
 			else
 			{check = false;}
 		}
+		float turn=0;
+		if(Input.GetKey(keyup)){turn+=speed*Time.deltaTime;}
+		if(Input.GetKey(keydown)){turn-=speed*Time.deltaTime;}
 		for(int i=0;i<Light.Length;i++)
 		{
 			if(RoomActive)
@@ -134,6 +138,7 @@ public class fonarscript : MonoBehaviour
 				// it.
 				if (Light[i].transform.rotation.z > -0.5 && Light[i].transform.rotation.z < 0.4)
 				{
+					Light[i].transform.Rotate(Vector3.back, turn, Space.Self);
 					if(check==true)
 					{
 						if(Input.touchCount==0)
@@ -155,6 +160,7 @@ public class fonarscript : MonoBehaviour
 			{
 				if (Light[i].transform.rotation.z > -0.5 && Light[i].transform.rotation.z < 0.4)
 				{
+					Light[i].transform.Rotate(Vector3.forward, turn, Space.Self);
 					if(check==true) {
 					if(Input.touchCount==0)
 						{Light[i].transform.Rotate(Vector3.forward, Input.GetAxis("Mouse Y"), Space.Self);}

@@ -29,6 +29,42 @@ public abstract class SceneTest
         return new GameObject(name).AddComponent<T>();
     }
 
+    protected static AudioClip Clip(float seconds)
+    {
+        return AudioClip.Create("clip", (int)(seconds * 1000), 1, 1000, false);
+    }
+
+    // The hero as a level holds it, free to walk.
+    protected static TwilightAnimation Hero()
+    {
+        GameObject hero = new GameObject("Hero");
+        hero.AddComponent<Rigidbody2D>();
+        hero.AddComponent<SpriteRenderer>();
+        hero.AddComponent<Animator>();
+        hero.AddComponent<AudioSource>();
+        TwilightAnimation walk = hero.AddComponent<TwilightAnimation>();
+        walk.Steps = new[] { Clip(0.1f), Clip(0.1f) };
+        walk.maygo = true;
+        return walk;
+    }
+
+    // The camera at the origin, 108 pixels a unit, and the joystick panel with its knob.
+    protected static MovingControllerAndroid Joystick(params TwilightAnimation[] heroes)
+    {
+        Make<Camera>("Camera").transform.position = new Vector3(0, 0, -10);
+        MovingControllerAndroid joystick = Make<MovingControllerAndroid>("Joystick");
+        joystick.Twilight = heroes;
+        joystick.controlPanel = new GameObject("Panel");
+        joystick.controlPipka = new GameObject("Knob").transform;
+        joystick.controlPipka.SetParent(joystick.controlPanel.transform);
+        return joystick;
+    }
+
+    protected static Vector3 Pixel(float x, float y)
+    {
+        return new Vector3(960 + x * 108, 540 + y * 108, 0);
+    }
+
     protected static void Seconds(float seconds)
     {
         Engine.Frames((int)Math.Round(seconds / Time.deltaTime));
