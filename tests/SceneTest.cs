@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine's state is static: one test at a time.
@@ -58,6 +60,56 @@ public abstract class SceneTest
         joystick.controlPipka = new GameObject("Knob").transform;
         joystick.controlPipka.SetParent(joystick.controlPanel.transform);
         return joystick;
+    }
+
+    // Sets a field as the scene does, private serialized ones too.
+    protected static void Wire(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    protected static ExitGame Pause(TwilightAnimation hero)
+    {
+        ExitGame pause = Make<ExitGame>("Pause");
+        pause.Twy = hero;
+        pause.Ask3 = new GameObject("Pause question");
+        return pause;
+    }
+
+    // A script that types a text out, with its click, text box, menu and the pause script.
+    protected static T Typed<T>(TwilightAnimation hero, ExitGame pause, params string[] text) where T : MonoBehaviour, new()
+    {
+        T script = Make<T>(typeof(T).Name);
+        script.gameObject.AddComponent<AudioSource>();
+        Wire(script, "pik", Clip(0.05f));
+        Wire(script, "placetext", Make<Text>("Text"));
+        Wire(script, "Menu", new GameObject("Menu"));
+        Wire(script, "Exiting", pause);
+        Wire(script, "text", text);
+        if (hero != null)
+        {
+            Wire(script, "MayGo", hero);
+        }
+        return script;
+    }
+
+    protected static FindingThingScript Thing(TwilightAnimation hero, ExitGame pause, MovingControllerAndroid joystick, params string[] text)
+    {
+        FindingThingScript thing = Typed<FindingThingScript>(hero, pause, text);
+        thing.Joystic = joystick;
+        thing.Thing = new GameObject("Highlight");
+        return thing;
+    }
+
+    protected static StoryImportantThing Story(TwilightAnimation hero, ExitGame pause, MovingControllerAndroid joystick, string name)
+    {
+        StoryImportantThing story = Typed<StoryImportantThing>(hero, pause, "It is ", name);
+        story.Joystic = joystick;
+        story._name = name;
+        story.Thing = new GameObject("Highlight");
+        story.Ask = new GameObject("Question");
+        story.OriginalThing = new GameObject(name);
+        return story;
     }
 
     protected static Vector3 Pixel(float x, float y)
