@@ -367,7 +367,7 @@ public class ConsosScript : MonoBehaviour
                 PlayerPrefs.SetInt("LevelsSave", 0);
                 Consos.text = Consos.text + "Создание новой точки сохранения...\n";
                 delfileinfo.Delete();
-                delfileinfo.Create();
+                delfileinfo.Create().Close();
                 starting = true;
             }
             if (word == "твайлайт спаркл")

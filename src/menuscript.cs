@@ -54,7 +54,7 @@ public class menuscript : MonoBehaviour
 		{
 			// Deleting and recreating the file leaves an empty save for the new game.
 			SV.Delete();
-			SV.Create();
+			SV.Create().Close();
 		}
 	}
 	public void Load()

@@ -58,6 +58,7 @@ public class ConsoleMenuTests : SceneTest
         Seconds(1);
         Assert.Equal(1, Scene);
         Assert.Equal(0, new FileInfo(save).Length);
+        File.WriteAllText(save, "Scene 1 is Ready");
     }
 
     [Fact]

@@ -121,6 +121,7 @@ public class MenuTests : SceneTest
         menu.Play();
         Assert.Equal(2, Scene);
         Assert.Equal(0, new FileInfo(saveFile).Length);
+        File.WriteAllText(saveFile, "Scene 2 is Ready");
         File.Delete(saveFile);
         menu.Play();
         Assert.True(File.Exists(saveFile));

@@ -31,6 +31,14 @@ public abstract class SceneTest
         return new GameObject(name).AddComponent<T>();
     }
 
+    // A script whose flags another script reads, not running itself.
+    protected static T Idle<T>() where T : MonoBehaviour, new()
+    {
+        T script = Make<T>(typeof(T).Name);
+        script.enabled = false;
+        return script;
+    }
+
     protected static AudioClip Clip(float seconds)
     {
         return AudioClip.Create("clip", (int)(seconds * 1000), 1, 1000, false);

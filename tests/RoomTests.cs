@@ -1,0 +1,357 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Jobs 9 to 12: chains between interactions, rooms and doors, leaving a location, the pause menu.
+public class RoomTests : SceneTest
+{
+    readonly TwilightAnimation hero = Hero();
+    readonly Collider2D heroCollider;
+    readonly ExitGame pause;
+    readonly MovingControllerAndroid joystick;
+
+    public RoomTests()
+    {
+        heroCollider = hero.gameObject.AddComponent<BoxCollider2D>();
+        pause = Pause(hero);
+        joystick = Joystick(hero);
+    }
+
+    [Fact]
+    public void OneInteractionLeadsToTheNext()
+    {
+        TVScript tv = Make<TVScript>();
+        tv.OldTrigger = Idle<StoryImportantThing>().gameObject;
+        tv.NewTrigger = Idle<FindingThingScript>().gameObject;
+        tv.UsedTrigger = Idle<ThinkingScript>().gameObject;
+        ThinkingScript done = Idle<ThinkingScript>();
+        tv.TriggerSelf = new[] { Idle<FindingThingScript>().gameObject, done.gameObject };
+        Engine.Frame();
+        Assert.False(tv.NewTrigger.activeSelf);
+        done.finished = true;
+        Engine.Frames(2);
+        Assert.True(tv.NewTrigger.activeSelf);
+        Assert.False(tv.UsedTrigger.activeSelf);
+        Assert.False(tv.OldTrigger.activeSelf);
+        Assert.False(tv.gameObject.activeSelf);
+
+        bookscript books = Make<bookscript>();
+        books.OldTrigger = Idle<FindingThingScript>().gameObject;
+        books.Newtrigger = new GameObject("New");
+        books.UsedTrigger = new GameObject("Used");
+        books.UsedTrigger.SetActive(false);
+        books.Thing = new[] { Idle<FindingThingScript>() };
+        books.OldTrigger.GetComponent<FindingThingScript>().starting = true;
+        books.Thing[0].starting = true;
+        Engine.Frame();
+        Assert.True(books.UsedTrigger.activeSelf);
+        Assert.False(books.OldTrigger.GetComponent<FindingThingScript>().finished);
+
+        PinkieAfterReading reading = Make<PinkieAfterReading>();
+        reading.PBS = Idle<PinkieBooksScript>();
+        reading.TS = Idle<ThinkingScript>();
+        reading.TS.gameObject.SetActive(false);
+        reading.OtherObject = new GameObject("Other");
+        reading.PBS.lastBooklooked = true;
+        PinkieCheckTwoTriggers both = Make<PinkieCheckTwoTriggers>();
+        both.Trigger1 = reading.TS;
+        both.Trigger2 = Idle<FindingThingScript>();
+        both.ReturnableObject = new GameObject("Returnable");
+        both.ReturnableObject.SetActive(false);
+        both.Trigger1.finished = true;
+        Engine.Frame();
+        Assert.True(reading.TS.gameObject.activeSelf);
+        Assert.False(reading.OtherObject.activeSelf);
+        Assert.False(both.ReturnableObject.activeSelf);
+        both.Trigger2.finished = true;
+        Engine.Frame();
+        Assert.True(both.ReturnableObject.activeSelf);
+
+        ActiveWhenNotActive2 door = Make<ActiveWhenNotActive2>();
+        door.Trigger = Idle<ThroughDoorScript>();
+        door.Object = new GameObject("Object");
+        door.Object.SetActive(false);
+        door.OtherObject = new GameObject("Other");
+        helpscript help = Make<helpscript>();
+        help.TS = new GameObject("Thought");
+        help.help = new GameObject("Help");
+        door.Trigger.processing = true;
+        Engine.Frame();
+        door.Trigger.processing = false;
+        help.TS.SetActive(false);
+        Seconds(1.9f);
+        Assert.True(door.Object.activeSelf);
+        Assert.False(door.OtherObject.activeSelf);
+        Assert.True(help.help.activeSelf);
+        Seconds(0.2f);
+        Assert.False(help.help.activeSelf);
+        Assert.False(help.gameObject.activeSelf);
+        Seconds(11);
+        Assert.True(door.OtherObject.activeSelf);
+        Assert.False(door.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SlediAndBedShowTheUsedTriggerOnceOneThingIsSeen()
+    {
+        SlediAndBedScript bed = Make<SlediAndBedScript>();
+        bed.OldTrigger = Idle<FindingThingScript>().gameObject;
+        bed.NewTrigger = Idle<FindingThingScript>().gameObject;
+        bed.UsedTrigger = Idle<FindingThingScript>().gameObject;
+        bed.TriggerSelf1 = Idle<FindingThingScript>().gameObject;
+        bed.TriggerSelf2 = Idle<FindingThingScript>().gameObject;
+        bed.TriggerSelf3 = Idle<FindingThingScript>().gameObject;
+        Engine.Frame();
+        bed.OldTrigger.GetComponent<FindingThingScript>().starting = true;
+        bed.TriggerSelf3.GetComponent<FindingThingScript>().finished = true;
+        Engine.Frame();
+        Assert.True(bed.UsedTrigger.activeSelf);
+        Assert.False(bed.NewTrigger.activeSelf);
+        Assert.False(bed.OldTrigger.activeSelf);
+    }
+
+    [Fact]
+    public void DoorsAndRoomsMoveTheHero()
+    {
+        ThroughDoorScript door = Make<ThroughDoorScript>("Door");
+        door.Joystic = joystick;
+        door.Ask = new GameObject("Prompt");
+        door.AlexOpening = new GameObject("Opening");
+        door.Alex = hero.gameObject;
+        door.LastRoom = new GameObject("Hall");
+        door.NewRoom = new GameObject("Kitchen");
+        door.NewRoom.SetActive(false);
+        door.timer = 1;
+        Engine.Frame();
+        door.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
+        Assert.True(door.Ask.activeSelf);
+        door.gameObject.SendMessage("OnMouseDown");
+        Assert.False(joystick.MayGo);
+        Seconds(0.9f);
+        Assert.False(hero.gameObject.activeSelf);
+        Assert.True(door.AlexOpening.activeSelf);
+        Seconds(0.2f);
+        Assert.True(hero.gameObject.activeSelf);
+        Assert.False(door.AlexOpening.activeSelf);
+        Assert.False(door.LastRoom.activeSelf);
+        Assert.True(door.NewRoom.activeSelf);
+        Assert.True(joystick.MayGo);
+        Assert.Equal(1f, door.timer);
+        hero.transform.position = new Vector3(6, 0, 0);
+        Engine.Frame();
+        Assert.False(door.Ask.activeSelf);
+
+        Room1toWindow window = Make<Room1toWindow>();
+        window.LastRoom = door.NewRoom;
+        window.NewRoom = new GameObject("Window");
+        window.Alex = hero.transform;
+        window.NeedToBe = new GameObject("Spot").transform;
+        window.NeedToBe.position = new Vector3(-2, 1, 0);
+        window.gameObject.SendMessage("OnTriggerEnter2D");
+        Assert.False(door.NewRoom.activeSelf);
+        Assert.Equal(new Vector3(-2, 1, 0), hero.transform.position);
+
+        RarityMainroomScript bedroom = Make<RarityMainroomScript>();
+        bedroom.Bed = new GameObject("Bed");
+        bedroom.gameObject.SendMessage("OnTriggerExit2D", heroCollider);
+        Assert.False(bedroom.Bed.activeSelf);
+        bedroom.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
+        Assert.True(bedroom.Bed.activeSelf);
+
+        TranslatingBigRoomScript scroll = Make<TranslatingBigRoomScript>();
+        scroll.Room = new GameObject("Big room");
+        scroll.Alex = hero.gameObject;
+        scroll.minX = -3;
+        hero.transform.position = new Vector3(1, 0, 0);
+        hero.Horizontal = 1;
+        hero.running = 2;
+        Engine.Frame();
+        scroll.gameObject.SendMessage("OnTriggerEnter2D");
+        Engine.Frames(3);
+        Assert.Equal(-0.9f, scroll.Room.transform.localPosition.x, 4);
+        Seconds(1);
+        Assert.InRange(scroll.Room.transform.localPosition.x, -3.3f, -3f);
+
+        PlayerPrefs.SetInt("LevelsSave", 1);
+        MainRoomScript main = Make<MainRoomScript>();
+        main.Rooms = new[] { new GameObject("Room 0"), new GameObject("Room 1") };
+        Engine.Frame();
+        Assert.False(main.Rooms[0].activeSelf);
+        Assert.True(main.Rooms[1].activeSelf);
+        Assert.False(main.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DoorIgnoresABodyWithoutRigidbody()
+    {
+        ThroughDoorScript door = Make<ThroughDoorScript>("Door");
+        door.Ask = new GameObject("Prompt");
+        door.AlexOpening = new GameObject("Opening");
+        door.Alex = hero.gameObject;
+        Engine.Frame();
+        door.gameObject.SendMessage("OnTriggerEnter2D", Make<BoxCollider2D>("Ball"));
+        Assert.False(door.Ask.activeSelf);
+    }
+
+    ExitLocation Exit(int number, int nextScene)
+    {
+        ExitLocation exit = Make<ExitLocation>("Exit");
+        exit.Joystic = joystick;
+        exit.Ask = new GameObject("Prompt");
+        exit.Ask2 = new GameObject("Question");
+        exit.Twy = hero;
+        exit.Exiting = pause;
+        exit.TwilightOpening = new GameObject("Opening");
+        exit.Twilight = hero.gameObject;
+        exit.number = number;
+        exit.NextScene = nextScene;
+        return exit;
+    }
+
+    [Fact]
+    public void LeavingALocationSavesTheLevel()
+    {
+        ExitLocation exit = Exit(2, 5);
+        Engine.Frame();
+        exit.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
+        exit.gameObject.SendMessage("OnMouseDown");
+        Engine.Frame();
+        Assert.True(exit.Ask2.activeSelf);
+        Assert.False(hero.maygo);
+        exit.Opposit();
+        Engine.Frame();
+        Assert.True(hero.maygo);
+        Assert.False(exit.Ask2.activeSelf);
+
+        exit.ExitRoom();
+        Seconds(1.9f);
+        Assert.False(hero.gameObject.activeSelf);
+        Assert.True(exit.TwilightOpening.activeSelf);
+        Assert.Equal(4, Scene);
+        Seconds(0.2f);
+        Assert.Equal(2, PlayerPrefs.GetInt("LevelsSave"));
+        Assert.True(exit.tryexit);
+        Assert.Equal(5, Scene);
+
+        Engine.Reset(5);
+        ExitMainRoomScript room = Make<ExitMainRoomScript>();
+        room.gameObject.AddComponent<AudioSource>();
+        room.Scrip = Clip(0.5f);
+        room.Joystic = Joystick();
+        room.Ask = new GameObject("Prompt");
+        room.Twilight = new GameObject("Hero");
+        room.TwilightAnim = new GameObject("Leaving");
+        room.timer = 1;
+        room.level = 6;
+        Engine.Frame();
+        room.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
+        room.gameObject.SendMessage("OnMouseDown");
+        Assert.Equal(new[] { room.Scrip }, room.GetComponent<AudioSource>().played);
+        Seconds(0.5f);
+        Assert.False(room.Twilight.activeSelf);
+        Assert.True(room.TwilightAnim.activeSelf);
+        Seconds(0.6f);
+        Assert.Equal(6, Scene);
+
+        Engine.Reset(7);
+        EndofLevel end = Make<EndofLevel>();
+        end.ReadyScene = 7;
+        end.NextScene = 3;
+        end.gameObject.SendMessage("OnTriggerEnter", Make<Collider>());
+        Assert.Equal(3, Scene);
+        Assert.Equal("Scene 7 is Ready", File.ReadAllText(Path.Combine(DataFolder, "scenes.sv")).Trim());
+    }
+
+    [Fact]
+    public void LastExitDressesTheHeroFirst()
+    {
+        ExitTheLast exit = Make<ExitTheLast>();
+        exit.Joystic = joystick;
+        exit.Ask = new GameObject("Prompt");
+        exit.Ask2 = new GameObject("Question");
+        exit.Twy = hero;
+        exit.Exiting = pause;
+        exit.TwilightWearing = new GameObject("Dressing");
+        exit.TwilightOpening = new GameObject("Opening");
+        exit.Twilight = hero.gameObject;
+        Engine.Frame();
+        exit.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
+        exit.gameObject.SendMessage("OnMouseDown");
+        Engine.Frame();
+        Assert.True(exit.Ask2.activeSelf);
+        exit.ExitRoom();
+        Seconds(1.9f);
+        Assert.True(exit.TwilightWearing.activeSelf);
+        Assert.False(exit.TwilightOpening.activeSelf);
+        Seconds(2);
+        Assert.False(exit.TwilightWearing.activeSelf);
+        Assert.True(exit.TwilightOpening.activeSelf);
+        Seconds(0.2f);
+        Assert.Equal(8, Scene);
+    }
+
+    [Fact]
+    public void FluttershysExitWaitsForTheFarewell()
+    {
+        ExitLocation exit = Exit(3, 6);
+        FluttershyExitScript farewell = exit.gameObject.AddComponent<FluttershyExitScript>();
+        Wire(farewell, "audi", exit.gameObject.AddComponent<AudioSource>());
+        farewell.MainIf = Idle<FindingThingScript>();
+        farewell.Background = new GameObject("Background");
+        farewell.OtherText = new GameObject("Other text");
+        farewell.placetext = Make<UnityEngine.UI.Text>();
+        farewell.Exiting = pause;
+        farewell.Menu = new GameObject("Menu");
+        farewell.MayGo = hero;
+        farewell.text = new[] { "Bye", "!" };
+        farewell.NextScene = 6;
+        farewell.MainIf.finished = true;
+        Engine.Frame();
+        exit.ExitRoom();
+        Seconds(2.1f);
+        Assert.True(exit.tryexit);
+        Assert.Equal(4, Scene);
+        Assert.True(farewell.Background.activeSelf);
+        Assert.Equal("Bye", farewell.placetext.text);
+        Seconds(0.2f);
+        Assert.Equal(6, Scene);
+    }
+
+    [Fact]
+    public void PauseMenuHoldsTheHeroAndTheExit()
+    {
+        ExitLocation exit = Exit(2, 5);
+        Engine.Frame();
+        Press(KeyCode.Escape);
+        Assert.True(pause.Ask3.activeSelf);
+        Assert.False(hero.maygo);
+        Press(KeyCode.Escape);
+        Assert.True(pause.Ask3.activeSelf);
+        Seconds(0.1f);
+        Press(KeyCode.Escape);
+        Assert.False(pause.Ask3.activeSelf);
+        Assert.True(hero.maygo);
+        Press(KeyCode.Escape);
+        pause.Opposit();
+        Engine.Frame();
+        Assert.False(pause.Ask3.activeSelf);
+
+        exit.ExitRoom();
+        Engine.Frame();
+        Press(KeyCode.Escape);
+        Seconds(3);
+        Assert.Equal(4, Scene);
+        Press(KeyCode.Escape);
+        Seconds(2);
+        Assert.Equal(5, Scene);
+        pause.SetExit();
+        Assert.Equal(0, Scene);
+
+        Engine.Reset(4);
+        Pause(Hero());
+        Engine.Frame();
+        Press(KeyCode.Escape);
+        Press(KeyCode.Return);
+        Assert.Equal(0, Scene);
+    }
+}
