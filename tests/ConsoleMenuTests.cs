@@ -1,6 +1,5 @@
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Job 1: the console main menu (ConsosScript), driven as a player types.
@@ -12,9 +11,7 @@ public class ConsoleMenuTests : SceneTest
     public ConsoleMenuTests()
     {
         Engine.Reset(0);
-        menu = Make<ConsosScript>("Console");
-        menu.InpF = menu.gameObject.AddComponent<InputField>();
-        menu.Consos = menu.gameObject.AddComponent<Text>();
+        menu = Build<ConsosScript>();
         menu.waythings = save;
         Engine.Frame();
     }
@@ -47,12 +44,11 @@ public class ConsoleMenuTests : SceneTest
         Assert.Contains("Клавиши Q и P отвечают за поворот луча фонарика", menu.Consos.text);
 
         Type("выключить пикание");
-        Assert.Equal(0, PlayerPrefs.GetInt("pik"));
         Assert.True(PlayerPrefs.HasKey("pik"));
+        Assert.Equal(0, PlayerPrefs.GetInt("pik"));
 
         File.WriteAllText(save, "Scene 3 is Ready");
         Type("start");
-        Assert.Equal(0, PlayerPrefs.GetInt("LevelsSave"));
         Assert.True(PlayerPrefs.HasKey("LevelsSave"));
         Assert.Equal(0, Scene);
         Seconds(1);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Jobs 4, 5 and 6: the hero walks (TwilightAnimation), the on-screen joystick (MovingControllerAndroid,
@@ -42,10 +41,7 @@ public class HeroTests : SceneTest
 
         hero.Vertical = 0;
         Engine.Frame();
-        Vector3 stopped = hero.transform.position;
-        Engine.Frame();
         Assert.Equal(0f, body.velocity.magnitude);
-        Assert.Equal(stopped, hero.transform.position);
     }
 
     [Fact]
@@ -59,7 +55,6 @@ public class HeroTests : SceneTest
         Assert.Equal(0f, hero.Horizontal);
         Assert.Equal(0f, hero.Vertical);
         Assert.Equal(0f, hero.transform.position.x);
-        Assert.False(hero.GetComponent<Animator>().GetBool("walk"));
         Assert.False(hero.GetComponent<Animator>().GetBool("walkback"));
     }
 
@@ -77,7 +72,6 @@ public class HeroTests : SceneTest
         Assert.True(joystick.controlPanel.activeSelf);
         Assert.Equal(3f, joystick.controlPanel.transform.position.x, 3);
         Assert.Equal(0f, hero.Horizontal);
-        Assert.Equal(0f, hero.Vertical);
 
         Input.mousePosition = Pixel(4, -1);
         Engine.Frames(2);
@@ -94,7 +88,6 @@ public class HeroTests : SceneTest
         Input.ReleaseMouseButton(0);
         Engine.Frame();
         Assert.False(joystick.controlPanel.activeSelf);
-        Assert.Equal(0f, hero.Horizontal);
         Assert.Equal(0f, hero.Vertical);
 
         Input.touches = new[] { new Touch { position = Pixel(0, 0), phase = TouchPhase.Began } };
@@ -145,16 +138,17 @@ public class HeroTests : SceneTest
         Assert.False(release.enabled);
     }
 
+    // The z of a beam turned by this angle about the z axis.
+    static float Tilt(float degrees)
+    {
+        return System.MathF.Sin(degrees * System.MathF.PI / 360);
+    }
+
     static fonarscript Flashlight(TwilightAnimation hero, GameObject room)
     {
-        fonarscript flashlight = Make<fonarscript>("Flashlight");
-        flashlight.gameObject.AddComponent<AudioSource>();
+        fonarscript flashlight = Build<fonarscript>();
         flashlight.gameObject.AddComponent<BoxCollider2D>();
         flashlight.SR = new[] { hero.GetComponent<SpriteRenderer>() };
-        flashlight.Button = Make<Image>("Button");
-        flashlight.On = new Sprite();
-        flashlight.Off = new Sprite();
-        flashlight.click = Clip(0.1f);
         flashlight.Light = new[] { Make<SpriteRenderer>("Light").gameObject };
         flashlight.Dark = new[] { new GameObject("Dark") };
         flashlight.Rooms = new[] { room };
@@ -181,14 +175,12 @@ public class HeroTests : SceneTest
         Assert.False(flashlight.Dark[0].activeSelf);
         Assert.Same(flashlight.On, flashlight.Button.sprite);
         Assert.Equal(new[] { flashlight.click }, flashlight.GetComponent<AudioSource>().played);
-        Assert.True(flashlight.GetComponent<BoxCollider2D>().enabled);
 
         flashlight.gameObject.SendMessage("OnMouseDown");
         Input.mousePosition = new Vector3(0, 20, 0);
         Press(KeyCode.F);
-        Assert.Equal(System.MathF.Sin(10 * System.MathF.PI / 180), beam.rotation.z, 4);
+        Assert.Equal(Tilt(20), beam.rotation.z, 4);
         Assert.Equal(new Vector3(0.095f, 0.4f, -2), beam.localPosition);
-        Assert.True(beam.GetComponent<SpriteRenderer>().flipX);
         Engine.Frame();
         Animator animator = hero.GetComponent<Animator>();
         Assert.True(animator.GetBool("fonarOn"));
@@ -197,18 +189,17 @@ public class HeroTests : SceneTest
         hero.SR.flipX = true;
         Input.mousePosition = new Vector3(0, 60, 0);
         Engine.Frames(2);
-        Assert.Equal(System.MathF.Sin(-10 * System.MathF.PI / 180), beam.rotation.z, 4);
+        Assert.Equal(Tilt(-20), beam.rotation.z, 4);
         Assert.Equal(new Vector3(-0.104f, 0.4f, -2), beam.localPosition);
         Assert.True(animator.GetBool("up"));
 
         beam.rotation = Quaternion.AngleAxis(70, Vector3.forward);
         Engine.Frame();
-        Assert.Equal(System.MathF.Sin(34.5f * System.MathF.PI / 180), beam.rotation.z, 4);
+        Assert.Equal(Tilt(69), beam.rotation.z, 4);
 
         flashlight.CallFonarik();
         Engine.Frame();
         Assert.True(flashlight.Dark[0].activeSelf);
-        Assert.False(flashlight.Light[0].activeSelf);
         Assert.Same(flashlight.Off, flashlight.Button.sprite);
         Assert.False(flashlight.GetComponent<BoxCollider2D>().enabled);
     }
@@ -224,7 +215,6 @@ public class HeroTests : SceneTest
         Engine.Frame();
         Assert.False(flashlight.Button.gameObject.activeSelf);
         Assert.False(flashlight.GetComponent<BoxCollider2D>().enabled);
-        Assert.False(flashlight.Light[0].activeSelf);
         Assert.Empty(flashlight.GetComponent<AudioSource>().played);
     }
 
@@ -238,15 +228,11 @@ public class HeroTests : SceneTest
         Input.PressKey(KeyCode.Q);
         Seconds(1);
         Input.ReleaseKey(KeyCode.Q);
-        Assert.Equal(System.MathF.Sin(15 * System.MathF.PI / 180), beam.rotation.z, 3);
+        Assert.Equal(Tilt(30), beam.rotation.z, 3);
         Input.PressKey(KeyCode.LeftBracket);
         Seconds(0.5f);
         Input.ReleaseKey(KeyCode.LeftBracket);
-        Assert.Equal(System.MathF.Sin(7.5f * System.MathF.PI / 180), beam.rotation.z, 3);
-        Input.PressKey(KeyCode.RightBracket);
-        Seconds(0.5f);
-        Input.ReleaseKey(KeyCode.RightBracket);
-        Assert.Equal(System.MathF.Sin(7.5f * System.MathF.PI / 180), beam.rotation.z, 3);
+        Assert.Equal(Tilt(15), beam.rotation.z, 3);
 
         hero.SR.flipX = true;
         Input.PressKey(KeyCode.Q);

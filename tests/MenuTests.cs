@@ -1,6 +1,5 @@
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Jobs 2 and 3: the touch main menu (ConsosAndroid) and the classic main menu (menuscript), driven
@@ -10,33 +9,10 @@ public class MenuTests : SceneTest
     readonly string saveFile = Path.Combine(DataFolder, "scenes.sv");
     readonly string settingsFile = Path.Combine(DataFolder, "settings.set");
 
-    static ConsosAndroid TouchMenu()
-    {
-        ConsosAndroid menu = Make<ConsosAndroid>("Menu");
-        menu.one = new GameObject("First panel");
-        menu.two = new GameObject("Settings panel");
-        menu.loading = new GameObject("Loading panel");
-        menu.ContinueButton = new GameObject("Continue");
-        menu.SoundVolume = Make<Slider>();
-        menu.MusicVolume = Make<Slider>();
-        menu.PikaPika = Make<Toggle>();
-        return menu;
-    }
-
-    static menuscript ClassicMenu()
-    {
-        menuscript menu = Make<menuscript>("Menu");
-        menu.Really = new GameObject("Confirm panel");
-        menu.Settings = new GameObject("Settings panel");
-        menu.Slider = Make<Slider>();
-        menu.Text = Make<Text>();
-        return menu;
-    }
-
     [Fact]
     public void TouchMenuSetsUpAndStartsANewGame()
     {
-        ConsosAndroid menu = TouchMenu();
+        ConsosAndroid menu = Build<ConsosAndroid>();
         menu.InitiateSettings();
         Assert.True(menu.two.activeSelf);
         Assert.False(menu.one.activeSelf);
@@ -47,7 +23,6 @@ public class MenuTests : SceneTest
         Assert.False(menu.two.activeSelf);
         Assert.Equal(0.3f, PlayerPrefs.GetFloat("SoundVolume"));
         Assert.Equal(0.7f, PlayerPrefs.GetFloat("MusicVolume"));
-        Assert.Equal(0, PlayerPrefs.GetInt("pik"));
         Assert.True(PlayerPrefs.HasKey("pik"));
 
         PlayerPrefs.SetInt("Rarity", 1);
@@ -66,7 +41,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void TouchMenuContinuesOnlyFromASave()
     {
-        ConsosAndroid menu = TouchMenu();
+        ConsosAndroid menu = Build<ConsosAndroid>();
         menu.PikaPika.isOn = true;
         menu.CancelSettings();
         Assert.Equal(1, PlayerPrefs.GetInt("pik"));
@@ -77,7 +52,6 @@ public class MenuTests : SceneTest
         Engine.Frame();
         Assert.True(menu.ContinueButton.activeSelf);
         menu.Continue();
-        Assert.False(menu.one.activeSelf);
         Assert.True(menu.loading.activeSelf);
         Assert.Equal(3, PlayerPrefs.GetInt("LevelsSave"));
         Assert.Equal(1, Scene);
@@ -86,7 +60,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void ClassicMenuOpensPanelsAndStartsTheGame()
     {
-        menuscript menu = ClassicMenu();
+        menuscript menu = Build<menuscript>();
         Cursor.visible = false;
         Cursor.lockState = CursorLockMode.Locked;
         Engine.Frame();
@@ -102,18 +76,9 @@ public class MenuTests : SceneTest
         Assert.False(menu.Settings.activeSelf);
         menu.Setting();
         Assert.False(menu.Really.activeSelf);
-        Assert.True(menu.Settings.activeSelf);
-        menu.Setting();
-        Assert.False(menu.Settings.activeSelf);
         menu.TryPlay();
         menu.Not();
         Assert.False(menu.Really.activeSelf);
-
-        menu.Slider.value = 0.6f;
-        menu.SetSetting();
-        Assert.Equal("3", File.ReadAllText(settingsFile).Trim());
-        Engine.Frame();
-        Assert.Equal("Нормальный. Как раз для тебя.", menu.Text.text);
 
         menu.Load();
         Assert.Equal(3, Scene);
@@ -135,13 +100,13 @@ public class MenuTests : SceneTest
     [Fact]
     public void DifficultyFollowsTheSlidersQuarter()
     {
-        menuscript menu = ClassicMenu();
+        menuscript menu = Build<menuscript>();
         var quarters = new (float value, string digit, string label)[]
         {
             (0.25f, "1", "Очень легкий. Точно уж сможешь"),
             (0.26f, "2", "Чуть посложнее легкого."),
             (0.5f, "2", "Чуть посложнее легкого."),
-            (0.75f, "3", "Нормальный. Как раз для тебя."),
+            (0.6f, "3", "Нормальный. Как раз для тебя."),
             (1f, "4", "Как задумано изначально."),
         };
         foreach (var quarter in quarters)

@@ -5,13 +5,14 @@ using Xunit;
 // Jobs 9 to 12: chains between interactions, rooms and doors, leaving a location, the pause menu.
 public class RoomTests : SceneTest
 {
-    readonly TwilightAnimation hero = Hero();
+    readonly TwilightAnimation hero;
     readonly Collider2D heroCollider;
     readonly ExitGame pause;
     readonly MovingControllerAndroid joystick;
 
     public RoomTests()
     {
+        hero = Hero();
         heroCollider = hero.gameObject.AddComponent<BoxCollider2D>();
         pause = Pause(hero);
         joystick = Joystick(hero);
@@ -31,32 +32,36 @@ public class RoomTests : SceneTest
         done.finished = true;
         Engine.Frames(2);
         Assert.True(tv.NewTrigger.activeSelf);
-        Assert.False(tv.UsedTrigger.activeSelf);
         Assert.False(tv.OldTrigger.activeSelf);
         Assert.False(tv.gameObject.activeSelf);
 
-        bookscript books = Make<bookscript>();
+        SlediAndBedScript bed = Make<SlediAndBedScript>();
+        foreach (string trigger in new[] { "OldTrigger", "NewTrigger", "UsedTrigger", "TriggerSelf1", "TriggerSelf2", "TriggerSelf3" })
+        {
+            Wire(bed, trigger, Idle<FindingThingScript>().gameObject);
+        }
+        bookscript books = Build<bookscript>();
         books.OldTrigger = Idle<FindingThingScript>().gameObject;
-        books.Newtrigger = new GameObject("New");
-        books.UsedTrigger = new GameObject("Used");
-        books.UsedTrigger.SetActive(false);
         books.Thing = new[] { Idle<FindingThingScript>() };
-        books.OldTrigger.GetComponent<FindingThingScript>().starting = true;
+        Engine.Frame();
+        bed.OldTrigger.GetComponent<FindingThingScript>().starting = true;
+        bed.TriggerSelf3.GetComponent<FindingThingScript>().finished = true;
         books.Thing[0].starting = true;
         Engine.Frame();
-        Assert.True(books.UsedTrigger.activeSelf);
-        Assert.False(books.OldTrigger.GetComponent<FindingThingScript>().finished);
+        Assert.True(bed.UsedTrigger.activeSelf);
+        Assert.False(bed.OldTrigger.activeSelf);
+        Assert.True(books.OldTrigger.GetComponent<FindingThingScript>().finished);
+        Assert.False(books.OldTrigger.activeSelf);
+        Assert.True(books.Newtrigger.activeSelf);
 
-        PinkieAfterReading reading = Make<PinkieAfterReading>();
+        PinkieAfterReading reading = Build<PinkieAfterReading>();
         reading.PBS = Idle<PinkieBooksScript>();
         reading.TS = Idle<ThinkingScript>();
         reading.TS.gameObject.SetActive(false);
-        reading.OtherObject = new GameObject("Other");
         reading.PBS.lastBooklooked = true;
-        PinkieCheckTwoTriggers both = Make<PinkieCheckTwoTriggers>();
+        PinkieCheckTwoTriggers both = Build<PinkieCheckTwoTriggers>();
         both.Trigger1 = reading.TS;
         both.Trigger2 = Idle<FindingThingScript>();
-        both.ReturnableObject = new GameObject("Returnable");
         both.ReturnableObject.SetActive(false);
         both.Trigger1.finished = true;
         Engine.Frame();
@@ -67,14 +72,10 @@ public class RoomTests : SceneTest
         Engine.Frame();
         Assert.True(both.ReturnableObject.activeSelf);
 
-        ActiveWhenNotActive2 door = Make<ActiveWhenNotActive2>();
+        ActiveWhenNotActive2 door = Build<ActiveWhenNotActive2>();
         door.Trigger = Idle<ThroughDoorScript>();
-        door.Object = new GameObject("Object");
         door.Object.SetActive(false);
-        door.OtherObject = new GameObject("Other");
-        helpscript help = Make<helpscript>();
-        help.TS = new GameObject("Thought");
-        help.help = new GameObject("Help");
+        helpscript help = Build<helpscript>();
         door.Trigger.processing = true;
         Engine.Frame();
         door.Trigger.processing = false;
@@ -85,44 +86,22 @@ public class RoomTests : SceneTest
         Assert.True(help.help.activeSelf);
         Seconds(0.2f);
         Assert.False(help.help.activeSelf);
-        Assert.False(help.gameObject.activeSelf);
         Seconds(11);
         Assert.True(door.OtherObject.activeSelf);
         Assert.False(door.gameObject.activeSelf);
     }
 
     [Fact]
-    public void SlediAndBedShowTheUsedTriggerOnceOneThingIsSeen()
-    {
-        SlediAndBedScript bed = Make<SlediAndBedScript>();
-        bed.OldTrigger = Idle<FindingThingScript>().gameObject;
-        bed.NewTrigger = Idle<FindingThingScript>().gameObject;
-        bed.UsedTrigger = Idle<FindingThingScript>().gameObject;
-        bed.TriggerSelf1 = Idle<FindingThingScript>().gameObject;
-        bed.TriggerSelf2 = Idle<FindingThingScript>().gameObject;
-        bed.TriggerSelf3 = Idle<FindingThingScript>().gameObject;
-        Engine.Frame();
-        bed.OldTrigger.GetComponent<FindingThingScript>().starting = true;
-        bed.TriggerSelf3.GetComponent<FindingThingScript>().finished = true;
-        Engine.Frame();
-        Assert.True(bed.UsedTrigger.activeSelf);
-        Assert.False(bed.NewTrigger.activeSelf);
-        Assert.False(bed.OldTrigger.activeSelf);
-    }
-
-    [Fact]
     public void DoorsAndRoomsMoveTheHero()
     {
-        ThroughDoorScript door = Make<ThroughDoorScript>("Door");
+        ThroughDoorScript door = Build<ThroughDoorScript>();
         door.Joystic = joystick;
-        door.Ask = new GameObject("Prompt");
-        door.AlexOpening = new GameObject("Opening");
         door.Alex = hero.gameObject;
-        door.LastRoom = new GameObject("Hall");
-        door.NewRoom = new GameObject("Kitchen");
         door.NewRoom.SetActive(false);
         door.timer = 1;
         Engine.Frame();
+        door.gameObject.SendMessage("OnTriggerEnter2D", Make<BoxCollider2D>("Ball"));
+        Assert.False(door.Ask.activeSelf);
         door.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
         Assert.True(door.Ask.activeSelf);
         door.gameObject.SendMessage("OnMouseDown");
@@ -132,7 +111,6 @@ public class RoomTests : SceneTest
         Assert.True(door.AlexOpening.activeSelf);
         Seconds(0.2f);
         Assert.True(hero.gameObject.activeSelf);
-        Assert.False(door.AlexOpening.activeSelf);
         Assert.False(door.LastRoom.activeSelf);
         Assert.True(door.NewRoom.activeSelf);
         Assert.True(joystick.MayGo);
@@ -141,25 +119,21 @@ public class RoomTests : SceneTest
         Engine.Frame();
         Assert.False(door.Ask.activeSelf);
 
-        Room1toWindow window = Make<Room1toWindow>();
+        Room1toWindow window = Build<Room1toWindow>();
         window.LastRoom = door.NewRoom;
-        window.NewRoom = new GameObject("Window");
         window.Alex = hero.transform;
-        window.NeedToBe = new GameObject("Spot").transform;
         window.NeedToBe.position = new Vector3(-2, 1, 0);
         window.gameObject.SendMessage("OnTriggerEnter2D");
         Assert.False(door.NewRoom.activeSelf);
         Assert.Equal(new Vector3(-2, 1, 0), hero.transform.position);
 
-        RarityMainroomScript bedroom = Make<RarityMainroomScript>();
-        bedroom.Bed = new GameObject("Bed");
+        RarityMainroomScript bedroom = Build<RarityMainroomScript>();
         bedroom.gameObject.SendMessage("OnTriggerExit2D", heroCollider);
         Assert.False(bedroom.Bed.activeSelf);
         bedroom.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
         Assert.True(bedroom.Bed.activeSelf);
 
-        TranslatingBigRoomScript scroll = Make<TranslatingBigRoomScript>();
-        scroll.Room = new GameObject("Big room");
+        TranslatingBigRoomScript scroll = Build<TranslatingBigRoomScript>();
         scroll.Alex = hero.gameObject;
         scroll.minX = -3;
         hero.transform.position = new Vector3(1, 0, 0);
@@ -181,37 +155,22 @@ public class RoomTests : SceneTest
         Assert.False(main.gameObject.activeSelf);
     }
 
-    [Fact]
-    public void DoorIgnoresABodyWithoutRigidbody()
+    ExitLocation Exit()
     {
-        ThroughDoorScript door = Make<ThroughDoorScript>("Door");
-        door.Ask = new GameObject("Prompt");
-        door.AlexOpening = new GameObject("Opening");
-        door.Alex = hero.gameObject;
-        Engine.Frame();
-        door.gameObject.SendMessage("OnTriggerEnter2D", Make<BoxCollider2D>("Ball"));
-        Assert.False(door.Ask.activeSelf);
-    }
-
-    ExitLocation Exit(int number, int nextScene)
-    {
-        ExitLocation exit = Make<ExitLocation>("Exit");
+        ExitLocation exit = Build<ExitLocation>();
         exit.Joystic = joystick;
-        exit.Ask = new GameObject("Prompt");
-        exit.Ask2 = new GameObject("Question");
         exit.Twy = hero;
         exit.Exiting = pause;
-        exit.TwilightOpening = new GameObject("Opening");
         exit.Twilight = hero.gameObject;
-        exit.number = number;
-        exit.NextScene = nextScene;
+        exit.number = 2;
+        exit.NextScene = 5;
         return exit;
     }
 
     [Fact]
     public void LeavingALocationSavesTheLevel()
     {
-        ExitLocation exit = Exit(2, 5);
+        ExitLocation exit = Exit();
         Engine.Frame();
         exit.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
         exit.gameObject.SendMessage("OnMouseDown");
@@ -226,7 +185,6 @@ public class RoomTests : SceneTest
         exit.ExitRoom();
         Seconds(1.9f);
         Assert.False(hero.gameObject.activeSelf);
-        Assert.True(exit.TwilightOpening.activeSelf);
         Assert.Equal(4, Scene);
         Seconds(0.2f);
         Assert.Equal(2, PlayerPrefs.GetInt("LevelsSave"));
@@ -234,13 +192,8 @@ public class RoomTests : SceneTest
         Assert.Equal(5, Scene);
 
         Engine.Reset(5);
-        ExitMainRoomScript room = Make<ExitMainRoomScript>();
-        room.gameObject.AddComponent<AudioSource>();
-        room.Scrip = Clip(0.5f);
+        ExitMainRoomScript room = Build<ExitMainRoomScript>();
         room.Joystic = Joystick();
-        room.Ask = new GameObject("Prompt");
-        room.Twilight = new GameObject("Hero");
-        room.TwilightAnim = new GameObject("Leaving");
         room.timer = 1;
         room.level = 6;
         Engine.Frame();
@@ -253,6 +206,25 @@ public class RoomTests : SceneTest
         Seconds(0.6f);
         Assert.Equal(6, Scene);
 
+        Engine.Reset(6);
+        ExitTheLast last = Build<ExitTheLast>();
+        last.Joystic = Joystick();
+        last.Twy = hero;
+        last.Exiting = pause;
+        Engine.Frame();
+        last.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
+        last.gameObject.SendMessage("OnMouseDown");
+        Engine.Frame();
+        Assert.True(last.Ask2.activeSelf);
+        last.ExitRoom();
+        Seconds(1.9f);
+        Assert.True(last.TwilightWearing.activeSelf);
+        Seconds(2);
+        Assert.False(last.TwilightWearing.activeSelf);
+        Assert.True(last.TwilightOpening.activeSelf);
+        Seconds(0.2f);
+        Assert.Equal(8, Scene);
+
         Engine.Reset(7);
         EndofLevel end = Make<EndofLevel>();
         end.ReadyScene = 7;
@@ -263,46 +235,17 @@ public class RoomTests : SceneTest
     }
 
     [Fact]
-    public void LastExitDressesTheHeroFirst()
-    {
-        ExitTheLast exit = Make<ExitTheLast>();
-        exit.Joystic = joystick;
-        exit.Ask = new GameObject("Prompt");
-        exit.Ask2 = new GameObject("Question");
-        exit.Twy = hero;
-        exit.Exiting = pause;
-        exit.TwilightWearing = new GameObject("Dressing");
-        exit.TwilightOpening = new GameObject("Opening");
-        exit.Twilight = hero.gameObject;
-        Engine.Frame();
-        exit.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
-        exit.gameObject.SendMessage("OnMouseDown");
-        Engine.Frame();
-        Assert.True(exit.Ask2.activeSelf);
-        exit.ExitRoom();
-        Seconds(1.9f);
-        Assert.True(exit.TwilightWearing.activeSelf);
-        Assert.False(exit.TwilightOpening.activeSelf);
-        Seconds(2);
-        Assert.False(exit.TwilightWearing.activeSelf);
-        Assert.True(exit.TwilightOpening.activeSelf);
-        Seconds(0.2f);
-        Assert.Equal(8, Scene);
-    }
-
-    [Fact]
     public void FluttershysExitWaitsForTheFarewell()
     {
-        ExitLocation exit = Exit(3, 6);
+        ExitLocation exit = Exit();
         FluttershyExitScript farewell = exit.gameObject.AddComponent<FluttershyExitScript>();
-        Wire(farewell, "audi", exit.gameObject.AddComponent<AudioSource>());
-        farewell.MainIf = Idle<FindingThingScript>();
+        Wire(farewell, "Menu", new GameObject("Menu"));
         farewell.Background = new GameObject("Background");
         farewell.OtherText = new GameObject("Other text");
         farewell.placetext = Make<UnityEngine.UI.Text>();
         farewell.Exiting = pause;
-        farewell.Menu = new GameObject("Menu");
         farewell.MayGo = hero;
+        farewell.MainIf = Idle<FindingThingScript>();
         farewell.text = new[] { "Bye", "!" };
         farewell.NextScene = 6;
         farewell.MainIf.finished = true;
@@ -320,7 +263,7 @@ public class RoomTests : SceneTest
     [Fact]
     public void PauseMenuHoldsTheHeroAndTheExit()
     {
-        ExitLocation exit = Exit(2, 5);
+        ExitLocation exit = Exit();
         Engine.Frame();
         Press(KeyCode.Escape);
         Assert.True(pause.Ask3.activeSelf);

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine's state is static: one test at a time.
@@ -31,12 +31,58 @@ public abstract class SceneTest
         return new GameObject(name).AddComponent<T>();
     }
 
+    // The script on an object with an AudioSource, each of its empty public object, transform,
+    // sprite, clip, sprite renderer and UI fields given a new one named after the field, as a scene
+    // holds them.
+    protected static T Build<T>() where T : MonoBehaviour, new()
+    {
+        T script = Make<T>(typeof(T).Name);
+        script.gameObject.AddComponent<AudioSource>();
+        foreach (FieldInfo field in typeof(T).GetFields())
+        {
+            Type type = field.FieldType;
+            object part = null;
+            if (type == typeof(GameObject))
+            {
+                part = new GameObject(field.Name);
+            }
+            else if (type == typeof(Transform))
+            {
+                part = new GameObject(field.Name).transform;
+            }
+            else if (type == typeof(Sprite))
+            {
+                part = new Sprite();
+            }
+            else if (type == typeof(AudioClip))
+            {
+                part = Clip(0.05f);
+            }
+            else if (type == typeof(SpriteRenderer) || type.Namespace == "UnityEngine.UI")
+            {
+                part = typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(new GameObject(field.Name), null);
+            }
+            if (part != null && field.GetValue(script) == null)
+            {
+                field.SetValue(script, part);
+            }
+        }
+        return script;
+    }
+
     // A script whose flags another script reads, not running itself.
     protected static T Idle<T>() where T : MonoBehaviour, new()
     {
         T script = Make<T>(typeof(T).Name);
         script.enabled = false;
         return script;
+    }
+
+    protected static GameObject Hidden(string name)
+    {
+        GameObject hidden = new GameObject(name);
+        hidden.SetActive(false);
+        return hidden;
     }
 
     protected static AudioClip Clip(float seconds)
@@ -62,12 +108,15 @@ public abstract class SceneTest
     protected static MovingControllerAndroid Joystick(params TwilightAnimation[] heroes)
     {
         Make<Camera>("Camera").transform.position = new Vector3(0, 0, -10);
-        MovingControllerAndroid joystick = Make<MovingControllerAndroid>("Joystick");
+        MovingControllerAndroid joystick = Build<MovingControllerAndroid>();
         joystick.Twilight = heroes;
-        joystick.controlPanel = new GameObject("Panel");
-        joystick.controlPipka = new GameObject("Knob").transform;
         joystick.controlPipka.SetParent(joystick.controlPanel.transform);
         return joystick;
+    }
+
+    protected static Vector3 Pixel(float x, float y)
+    {
+        return new Vector3(960 + x * 108, 540 + y * 108, 0);
     }
 
     // Sets a field as the scene does, private serialized ones too.
@@ -78,20 +127,15 @@ public abstract class SceneTest
 
     protected static ExitGame Pause(TwilightAnimation hero)
     {
-        ExitGame pause = Make<ExitGame>("Pause");
+        ExitGame pause = Build<ExitGame>();
         pause.Twy = hero;
-        pause.Ask3 = new GameObject("Pause question");
         return pause;
     }
 
-    // A script that types a text out, with its click, text box, menu and the pause script.
+    // A script that types a text out, with the hero it holds (if any) and the pause script.
     protected static T Typed<T>(TwilightAnimation hero, ExitGame pause, params string[] text) where T : MonoBehaviour, new()
     {
-        T script = Make<T>(typeof(T).Name);
-        script.gameObject.AddComponent<AudioSource>();
-        Wire(script, "pik", Clip(0.05f));
-        Wire(script, "placetext", Make<Text>("Text"));
-        Wire(script, "Menu", new GameObject("Menu"));
+        T script = Build<T>();
         Wire(script, "Exiting", pause);
         Wire(script, "text", text);
         if (hero != null)
@@ -99,30 +143,6 @@ public abstract class SceneTest
             Wire(script, "MayGo", hero);
         }
         return script;
-    }
-
-    protected static FindingThingScript Thing(TwilightAnimation hero, ExitGame pause, MovingControllerAndroid joystick, params string[] text)
-    {
-        FindingThingScript thing = Typed<FindingThingScript>(hero, pause, text);
-        thing.Joystic = joystick;
-        thing.Thing = new GameObject("Highlight");
-        return thing;
-    }
-
-    protected static StoryImportantThing Story(TwilightAnimation hero, ExitGame pause, MovingControllerAndroid joystick, string name)
-    {
-        StoryImportantThing story = Typed<StoryImportantThing>(hero, pause, "It is ", name);
-        story.Joystic = joystick;
-        story._name = name;
-        story.Thing = new GameObject("Highlight");
-        story.Ask = new GameObject("Question");
-        story.OriginalThing = new GameObject(name);
-        return story;
-    }
-
-    protected static Vector3 Pixel(float x, float y)
-    {
-        return new Vector3(960 + x * 108, 540 + y * 108, 0);
     }
 
     protected static void Seconds(float seconds)
@@ -139,6 +159,6 @@ public abstract class SceneTest
 
     protected static int Scene
     {
-        get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex; }
+        get { return SceneManager.GetActiveScene().buildIndex; }
     }
 }

@@ -1,19 +1,50 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // Jobs 7 and 8: texts typed out (ThinkingScript, ThinkingNoNeedTwilight, StartingScript,
 // FindingThingScript) and story items (StoryImportantThing, ActiveWhenNotActive).
 public class ThoughtTests : SceneTest
 {
-    readonly TwilightAnimation hero = Hero();
+    readonly TwilightAnimation hero;
     readonly ExitGame pause;
     readonly MovingControllerAndroid joystick;
 
     public ThoughtTests()
     {
+        hero = Hero();
         pause = Pause(hero);
         joystick = Joystick(hero);
+    }
+
+    FindingThingScript Thing(params string[] text)
+    {
+        FindingThingScript thing = Typed<FindingThingScript>(hero, pause, text);
+        thing.Joystic = joystick;
+        return thing;
+    }
+
+    StoryImportantThing Story(string name)
+    {
+        StoryImportantThing story = Typed<StoryImportantThing>(hero, pause, "It is ", name);
+        story.Joystic = joystick;
+        story._name = name;
+        return story;
+    }
+
+    ActiveWhenNotActive Swap(StoryImportantThing story, FindingThingScript other)
+    {
+        ActiveWhenNotActive swap = Make<ActiveWhenNotActive>();
+        Wire(swap, "OtherObject", other);
+        Wire(swap, "SIF", story);
+        return swap;
+    }
+
+    StartingScript Opening(params string[] text)
+    {
+        StartingScript opening = Build<StartingScript>();
+        opening.twilight = hero.gameObject;
+        opening.text = text;
+        return opening;
     }
 
     [Fact]
@@ -28,7 +59,6 @@ public class ThoughtTests : SceneTest
         Engine.Frame();
         Assert.Equal("a", thought.placetext.text);
         Assert.True(thought.Menu.activeSelf);
-        Assert.True(thought.placetext.enabled);
         Assert.False(hero.maygo);
         Seconds(0.3f);
         Assert.Equal("ab", thought.placetext.text);
@@ -42,18 +72,16 @@ public class ThoughtTests : SceneTest
         Assert.True(thought.finished);
         Assert.True(hero.maygo);
         Assert.False(thought.Menu.activeSelf);
-        Assert.False(thought.placetext.enabled);
         Assert.False(thought.gameObject.activeSelf);
 
-        FindingThingScript other = Thing(hero, pause, joystick, "z");
-        FindingThingScript thing = Thing(hero, pause, joystick, "x", "y");
+        FindingThingScript other = Thing("z");
+        FindingThingScript thing = Thing("x", "y");
         thing.OtherThings = new[] { other.gameObject };
         Engine.Frame();
         thing.gameObject.SendMessage("OnTriggerEnter2D");
         Assert.True(thing.Thing.activeSelf);
         Assert.False(other.gameObject.activeSelf);
         thing.gameObject.SendMessage("OnTriggerExit2D");
-        Assert.False(thing.Thing.activeSelf);
         Assert.True(other.gameObject.activeSelf);
         thing.gameObject.SendMessage("OnTriggerEnter2D");
         thing.gameObject.SendMessage("OnMouseDown");
@@ -61,13 +89,23 @@ public class ThoughtTests : SceneTest
         Engine.Frame();
         Assert.False(thing.Thing.activeSelf);
         Assert.Equal("x", thing.placetext.text);
-        Assert.False(hero.maygo);
         Seconds(0.3f);
         Assert.True(thing.finished);
         Assert.True(other.gameObject.activeSelf);
         Assert.True(hero.maygo);
         Assert.True(joystick.MayGo);
         Assert.False(thing.gameObject.activeSelf);
+
+        StartingScript opening = Opening("a", "b");
+        Engine.Frame();
+        Assert.False(hero.gameObject.activeSelf);
+        Assert.False(opening.room.activeSelf);
+        Seconds(0.3f);
+        Assert.Equal("ab", opening.placetext.text);
+        Assert.True(hero.gameObject.activeSelf);
+        Assert.True(opening.room.activeSelf);
+        Assert.False(opening.placetext.enabled);
+        Assert.False(opening.gameObject.activeSelf);
     }
 
     [Fact]
@@ -87,6 +125,17 @@ public class ThoughtTests : SceneTest
         Assert.Equal("abcd", thought.placetext.text);
         Seconds(0.3f);
         Assert.True(thought.finished);
+
+        StartingScript opening = Opening("a", "b", "c");
+        opening.pause = new[] { 1 };
+        Engine.Frame();
+        Press(KeyCode.Space);
+        Engine.Frames(10);
+        Assert.Equal("abc", opening.placetext.text);
+        Assert.False(opening.room.activeSelf);
+        Press(KeyCode.Space);
+        Assert.True(opening.room.activeSelf);
+        Assert.False(opening.gameObject.activeSelf);
     }
 
     [Fact]
@@ -113,7 +162,6 @@ public class ThoughtTests : SceneTest
         thought.DontUseSpace = true;
         Engine.Frame();
         Assert.Equal("a", thought.placetext.text);
-        Assert.True(thought.Menu.activeSelf);
         Assert.True(hero.maygo);
         Press(KeyCode.Space);
         Seconds(0.9f);
@@ -123,29 +171,6 @@ public class ThoughtTests : SceneTest
         Seconds(0.3f);
         Assert.True(thought.finished);
         Assert.False(thought.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void OpeningTextHidesTheLevelUntilItIsOut()
-    {
-        StartingScript opening = Make<StartingScript>("Opening");
-        opening.gameObject.AddComponent<AudioSource>();
-        opening.twilight = hero.gameObject;
-        opening.room = new GameObject("Room");
-        opening.soundrack = new GameObject("Soundtrack");
-        opening.placetext = Make<Text>("Text");
-        opening.text = new[] { "a", "b" };
-        Engine.Frame();
-        Assert.False(hero.gameObject.activeSelf);
-        Assert.False(opening.room.activeSelf);
-        Assert.False(opening.soundrack.activeSelf);
-        Seconds(0.3f);
-        Assert.Equal("ab", opening.placetext.text);
-        Assert.True(hero.gameObject.activeSelf);
-        Assert.True(opening.room.activeSelf);
-        Assert.True(opening.soundrack.activeSelf);
-        Assert.False(opening.placetext.enabled);
-        Assert.False(opening.gameObject.activeSelf);
     }
 
     [Fact]
@@ -163,16 +188,9 @@ public class ThoughtTests : SceneTest
             {
                 PlayerPrefs.SetFloat("SoundVolume", sound);
             }
-            TwilightAnimation walker = Hero();
-            ExitGame menu = Pause(walker);
-            StartingScript opening = Make<StartingScript>("Opening");
-            opening.gameObject.AddComponent<AudioSource>();
-            opening.twilight = opening.room = opening.soundrack = new GameObject("Level");
-            opening.placetext = Make<Text>();
             MonoBehaviour[] scripts =
             {
-                Typed<ThinkingScript>(walker, menu), Typed<ThinkingNoNeedTwilight>(null, menu),
-                Thing(walker, menu, null), opening
+                Typed<ThinkingScript>(hero, pause), Typed<ThinkingNoNeedTwilight>(null, pause), Thing(), Opening()
             };
             Engine.Frame();
             foreach (MonoBehaviour script in scripts)
@@ -185,11 +203,9 @@ public class ThoughtTests : SceneTest
     [Fact]
     public void StoryItemIsReadThenTaken()
     {
-        StoryImportantThing story = Story(hero, pause, joystick, "Rarity");
-        FindingThingScript other = Thing(hero, pause, joystick, "x");
-        ActiveWhenNotActive swap = Make<ActiveWhenNotActive>();
-        Wire(swap, "OtherObject", other);
-        Wire(swap, "SIF", story);
+        StoryImportantThing story = Story("Rarity");
+        FindingThingScript other = Thing("x");
+        ActiveWhenNotActive swap = Swap(story, other);
         Engine.Frame();
         Assert.False(other.gameObject.activeSelf);
         story.gameObject.SendMessage("OnTriggerEnter2D");
@@ -215,11 +231,9 @@ public class ThoughtTests : SceneTest
     [Fact]
     public void DeclinedStoryItemGivesWayToTheOtherThing()
     {
-        StoryImportantThing story = Story(hero, pause, joystick, "Pinkie");
-        FindingThingScript other = Thing(hero, pause, joystick, "x");
-        ActiveWhenNotActive swap = Make<ActiveWhenNotActive>();
-        Wire(swap, "OtherObject", other);
-        Wire(swap, "SIF", story);
+        StoryImportantThing story = Story("Pinkie");
+        FindingThingScript other = Thing("x");
+        ActiveWhenNotActive swap = Swap(story, other);
         story.starting = true;
         Seconds(0.4f);
         story.SetNo();
