@@ -5,18 +5,9 @@ using Xunit;
 // Jobs 13 to 15: the hidden stair (PinkieBooksScript, PinkieSecretOpening), the finale (ChoseTheWay,
 // Ressurection, TheLastScript) and the cutscenes and sound (FirstAnimScript,
 // TwilightUnwearFreeWithoutSMS, GhostEgg, ScripScript, MusicVolume).
-public class FinaleTests : SceneTest
+public class FinaleTests : LevelTest
 {
-    readonly TwilightAnimation hero;
-    readonly ExitGame pause;
-    readonly MovingControllerAndroid joystick;
 
-    public FinaleTests()
-    {
-        hero = Hero();
-        pause = Pause(hero);
-        joystick = Joystick(hero);
-    }
 
     [Fact]
     public void BooksOpenTheHiddenStair()
@@ -44,8 +35,7 @@ public class FinaleTests : SceneTest
         Assert.True(secret.IceCream.activeSelf);
         secret.gameObject.SendMessage("OnTriggerExit2D");
         Assert.False(secret.IceCream.activeSelf);
-        secret.gameObject.SendMessage("OnTriggerEnter2D");
-        secret.gameObject.SendMessage("OnMouseDown");
+        EnterAndClick(secret);
         Assert.False(joystick.MayGo);
         Assert.False(secret.IceCream.activeSelf);
         Seconds(0.9f);
@@ -128,8 +118,7 @@ public class FinaleTests : SceneTest
         Assert.False(way.gameObject.activeSelf);
         Assert.True(hero.maygo);
 
-        ritual.gameObject.SendMessage("OnTriggerEnter2D", hero.gameObject.AddComponent<BoxCollider2D>());
-        ritual.gameObject.SendMessage("OnMouseDown");
+        EnterAndClick(ritual, hero.gameObject.AddComponent<BoxCollider2D>());
         Engine.Frame();
         Assert.True(ritual.Ask.activeSelf);
         ritual.Right();

@@ -3,19 +3,13 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 9 to 12: chains between interactions, rooms and doors, leaving a location, the pause menu.
-public class RoomTests : SceneTest
+public class RoomTests : LevelTest
 {
-    readonly TwilightAnimation hero;
     readonly Collider2D heroCollider;
-    readonly ExitGame pause;
-    readonly MovingControllerAndroid joystick;
 
     public RoomTests()
     {
-        hero = Hero();
         heroCollider = hero.gameObject.AddComponent<BoxCollider2D>();
-        pause = Pause(hero);
-        joystick = Joystick(hero);
     }
 
     [Fact]
@@ -172,8 +166,7 @@ public class RoomTests : SceneTest
     {
         ExitLocation exit = Exit();
         Engine.Frame();
-        exit.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
-        exit.gameObject.SendMessage("OnMouseDown");
+        EnterAndClick(exit, heroCollider);
         Engine.Frame();
         Assert.True(exit.Ask2.activeSelf);
         Assert.False(hero.maygo);
@@ -197,8 +190,7 @@ public class RoomTests : SceneTest
         room.timer = 1;
         room.level = 6;
         Engine.Frame();
-        room.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
-        room.gameObject.SendMessage("OnMouseDown");
+        EnterAndClick(room, heroCollider);
         Assert.Equal(new[] { room.Scrip }, room.GetComponent<AudioSource>().played);
         Seconds(0.5f);
         Assert.False(room.Twilight.activeSelf);
@@ -212,8 +204,7 @@ public class RoomTests : SceneTest
         last.Twy = hero;
         last.Exiting = pause;
         Engine.Frame();
-        last.gameObject.SendMessage("OnTriggerEnter2D", heroCollider);
-        last.gameObject.SendMessage("OnMouseDown");
+        EnterAndClick(last, heroCollider);
         Engine.Frame();
         Assert.True(last.Ask2.activeSelf);
         last.ExitRoom();

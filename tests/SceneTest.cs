@@ -145,6 +145,13 @@ public abstract class SceneTest
         return script;
     }
 
+    // The hero walks into the script's trigger and the player clicks it.
+    protected static void EnterAndClick(Component script, Collider2D body = null)
+    {
+        script.gameObject.SendMessage("OnTriggerEnter2D", body);
+        script.gameObject.SendMessage("OnMouseDown");
+    }
+
     protected static void Seconds(float seconds)
     {
         Engine.Frames((int)Math.Round(seconds / Time.deltaTime));
@@ -160,5 +167,20 @@ public abstract class SceneTest
     protected static int Scene
     {
         get { return SceneManager.GetActiveScene().buildIndex; }
+    }
+}
+
+// A level with the hero, the pause menu and the joystick.
+public abstract class LevelTest : SceneTest
+{
+    protected readonly TwilightAnimation hero;
+    protected readonly ExitGame pause;
+    protected readonly MovingControllerAndroid joystick;
+
+    protected LevelTest()
+    {
+        hero = Hero();
+        pause = Pause(hero);
+        joystick = Joystick(hero);
     }
 }

@@ -3,18 +3,9 @@ using Xunit;
 
 // Jobs 7 and 8: texts typed out (ThinkingScript, ThinkingNoNeedTwilight, StartingScript,
 // FindingThingScript) and story items (StoryImportantThing, ActiveWhenNotActive).
-public class ThoughtTests : SceneTest
+public class ThoughtTests : LevelTest
 {
-    readonly TwilightAnimation hero;
-    readonly ExitGame pause;
-    readonly MovingControllerAndroid joystick;
 
-    public ThoughtTests()
-    {
-        hero = Hero();
-        pause = Pause(hero);
-        joystick = Joystick(hero);
-    }
 
     FindingThingScript Thing(params string[] text)
     {
@@ -83,8 +74,7 @@ public class ThoughtTests : SceneTest
         Assert.False(other.gameObject.activeSelf);
         thing.gameObject.SendMessage("OnTriggerExit2D");
         Assert.True(other.gameObject.activeSelf);
-        thing.gameObject.SendMessage("OnTriggerEnter2D");
-        thing.gameObject.SendMessage("OnMouseDown");
+        EnterAndClick(thing);
         Assert.False(joystick.MayGo);
         Engine.Frame();
         Assert.False(thing.Thing.activeSelf);
