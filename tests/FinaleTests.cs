@@ -135,6 +135,7 @@ public class FinaleTests : LevelTest
         Assert.Same(ritual.OtherSprites[1], ritual.Mane5Sprite.sprite);
         Seconds(15);
         Assert.Equal(ritual.NeedToBe.position, ritual.Luna_LookingDown.transform.position);
+        Assert.False(ritual.Luna.activeSelf);
         Assert.True(ritual.NewSong2.GetComponent<AudioSource>().volume < 0.1f);
         Assert.Equal(8, Scene);
 
@@ -165,6 +166,7 @@ public class FinaleTests : LevelTest
         ritual.gameObject.SetActive(true);
         ritual.Opposit();
         Assert.False(ritual.OldSong.activeSelf);
+        Assert.True(ritual.NewSong1.activeSelf);
         ritual.ThinkingIfOpposit.finished = true;
         Seconds(2.1f);
         Assert.Equal(hero.transform.position.x - 1.5f, ritual.Cryingtwy.transform.position.x);

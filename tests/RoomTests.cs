@@ -36,6 +36,7 @@ public class RoomTests : LevelTest
         }
         bookscript books = Build<bookscript>();
         books.OldTrigger = Idle<FindingThingScript>().gameObject;
+        books.Newtrigger.SetActive(false);
         books.Thing = new[] { Idle<FindingThingScript>() };
         Engine.Frame();
         bed.OldTrigger.GetComponent<FindingThingScript>().starting = true;
@@ -80,7 +81,9 @@ public class RoomTests : LevelTest
         Assert.True(help.help.activeSelf);
         Seconds(0.2f);
         Assert.False(help.help.activeSelf);
-        Seconds(11);
+        Seconds(10.7f);
+        Assert.False(door.OtherObject.activeSelf);
+        Seconds(0.3f);
         Assert.True(door.OtherObject.activeSelf);
         Assert.False(door.gameObject.activeSelf);
     }
