@@ -197,7 +197,7 @@ public class ConsosScript : MonoBehaviour
                 if (word.Contains("громкость = "))
                 {
                     char[] chars = word.ToCharArray();
-                    int digit = 0;
+                    int digit = -1;
                     if (char.IsDigit(chars[chars.Length - 1]))
                     {
                         digit = (int)chars[chars.Length - 1] - 48;
@@ -207,6 +207,10 @@ public class ConsosScript : MonoBehaviour
                             if (char.IsDigit(chars[chars.Length - 3]))
                             {
                                 digit = digit + ((int)chars[chars.Length - 3] - 48) * 100;
+                                if (char.IsDigit(chars[chars.Length - 4]))
+                                {
+                                    digit = -1;
+                                }
                             }
                         }
                     }
@@ -232,7 +236,7 @@ public class ConsosScript : MonoBehaviour
                 if (word.Contains("громкость = "))
                 {
                     char[] chars = word.ToCharArray();
-                    int digit = 0;
+                    int digit = -1;
                     if (char.IsDigit(chars[chars.Length - 1]))
                     {
                         digit = (int)chars[chars.Length - 1] - 48;
@@ -242,6 +246,10 @@ public class ConsosScript : MonoBehaviour
                             if (char.IsDigit(chars[chars.Length - 3]))
                             {
                                 digit = digit + ((int)chars[chars.Length - 3] - 48) * 100;
+                                if (char.IsDigit(chars[chars.Length - 4]))
+                                {
+                                    digit = -1;
+                                }
                             }
                         }
                     }

@@ -8,6 +8,7 @@ public class EndofLevel : MonoBehaviour
     public int NextScene;
     private void savegame(int i)
     {
+        Directory.CreateDirectory("theStickAlpha-remastered_Data");
         StreamWriter sw = new StreamWriter("theStickAlpha-remastered_Data/scenes.sv");
         sw.WriteLine("Scene " + i + " is Ready");
         sw.Close();

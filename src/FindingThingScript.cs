@@ -35,12 +35,9 @@ public class FindingThingScript : MonoBehaviour
     {
         audi = GetComponent<AudioSource>();
 
-        if (PlayerPrefs.HasKey("pik"))
+        if (PlayerPrefs.HasKey("pik") && PlayerPrefs.GetInt("pik") == 0)
         {
-            if (PlayerPrefs.GetInt("pik") == 0)
-            {
-                audi.volume = 0f;
-            }
+            audi.volume = 0f;
         }
         else if (PlayerPrefs.HasKey("SoundVolume"))
         {
@@ -158,6 +155,11 @@ public class FindingThingScript : MonoBehaviour
                                 timer = 0;
                                 break;
                             }
+                        }
+                        if (timer > 0)
+                        {
+                            paused = text.Length;
+                            timer = 0;
                         }
                     }
                     if (i < paused)

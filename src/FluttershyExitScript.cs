@@ -40,12 +40,9 @@ public class FluttershyExitScript : MonoBehaviour
 
         Exitin2 = GetComponent<ExitLocation>();
 
-        if (PlayerPrefs.HasKey("pik"))
+        if (PlayerPrefs.HasKey("pik") && PlayerPrefs.GetInt("pik") == 0)
         {
-            if (PlayerPrefs.GetInt("pik") == 0)
-            {
-                audi.volume = 0f;
-            }
+            audi.volume = 0f;
         }
         else if (PlayerPrefs.HasKey("SoundVolume"))
         {
@@ -125,6 +122,11 @@ public class FluttershyExitScript : MonoBehaviour
                                 timer = 0;
                                 break;
                             }
+                        }
+                        if (timer > 0)
+                        {
+                            paused = text.Length;
+                            timer = 0;
                         }
                     }
                     if (i < paused)

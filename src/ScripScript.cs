@@ -13,7 +13,7 @@ public class ScripScript : MonoBehaviour {
     void Start() {
         AS = GetComponent<AudioSource>();
         _timer = timer;
-        AS.volume = PlayerPrefs.GetFloat("SoundVolume");
+        AS.volume = PlayerPrefs.HasKey("SoundVolume") ? PlayerPrefs.GetFloat("SoundVolume") : 1;
     }
     void OnTriggerEnter2D(Collider2D collision) {
         here = true;

@@ -19,10 +19,8 @@ public class StartingScript : MonoBehaviour {
         twilight.SetActive(false);
         room.SetActive(false);
         soundrack.SetActive(false);
-        if (PlayerPrefs.HasKey("pik")) {
-            if (PlayerPrefs.GetInt("pik") == 0) {
-                audi.volume = 0;
-            }
+        if (PlayerPrefs.HasKey("pik") && PlayerPrefs.GetInt("pik") == 0) {
+            audi.volume = 0;
         }
         else if (PlayerPrefs.HasKey("SoundVolume")) {
             audi.volume = PlayerPrefs.GetFloat("SoundVolume");

@@ -31,10 +31,8 @@ public class StoryImportantThing : MonoBehaviour {
         placetext.enabled = false;
         placetext.text = string.Empty;
         Thing.SetActive(false);
-        if (PlayerPrefs.HasKey("pik")) {
-            if (PlayerPrefs.GetInt("pik") == 0) {
-                audi.volume = 0;
-            }
+        if (PlayerPrefs.HasKey("pik") && PlayerPrefs.GetInt("pik") == 0) {
+            audi.volume = 0;
         }
         else if (PlayerPrefs.HasKey("SoundVolume")) {
             audi.volume = PlayerPrefs.GetFloat("SoundVolume");
@@ -118,6 +116,10 @@ public class StoryImportantThing : MonoBehaviour {
                                 timer = 0;
                                 break;
                             }
+                        }
+                        if (timer > 0) {
+                            paused = text.Length;
+                            timer = 0;
                         }
                     }
                     if (i < paused) {

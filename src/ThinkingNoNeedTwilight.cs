@@ -22,10 +22,8 @@ public class ThinkingNoNeedTwilight : MonoBehaviour {
         Menu.SetActive(false);
         placetext.enabled = false;
         placetext.text = string.Empty;
-        if (PlayerPrefs.HasKey("pik")) {
-            if (PlayerPrefs.GetInt("pik") == 0) {
-                audi.volume = 0;
-            }
+        if (PlayerPrefs.HasKey("pik") && PlayerPrefs.GetInt("pik") == 0) {
+            audi.volume = 0;
         }
         else if (PlayerPrefs.HasKey("SoundVolume")) {
             audi.volume = PlayerPrefs.GetFloat("SoundVolume");
@@ -73,6 +71,10 @@ public class ThinkingNoNeedTwilight : MonoBehaviour {
                             timer = 0;
                             break;
                         }
+                    }
+                    if (timer > 0) {
+                        paused = text.Length;
+                        timer = 0;
                     }
                 }
                 if (i < paused) {

@@ -1,9 +1,9 @@
 /*
  * Types out a thought one text chunk at a time once the hero enters its trigger, playing a click
  * for each chunk while the hero is held still and a menu is shown. Space or a left click jumps
- * ahead to the next pause point. A second press, after that jump is done, goes back to timed
- * typing. When every chunk has been shown, it clears the text, lets the hero move again and
- * deactivates its own object.
+ * ahead to the next pause point, or to the end when none is left. A second press, after that
+ * jump is done, goes back to timed typing. When every chunk has been shown, it clears the text,
+ * lets the hero move again and deactivates its own object.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -44,13 +44,9 @@ public class ThinkingScript : MonoBehaviour
 			Menu.SetActive(false);
 			placetext.enabled=false;
 			placetext.text=string.Empty;
-			// A stored "pik" of 0 mutes the clicks, and any other stored value keeps the default
-			// volume without reading SoundVolume.
-			if(PlayerPrefs.HasKey("pik"))
-			{
-				if(PlayerPrefs.GetInt("pik")==0)
-				{audi.volume=0;}
-			}
+			// A stored "pik" of 0 mutes the clicks; otherwise a stored SoundVolume sets their volume.
+			if(PlayerPrefs.HasKey("pik")&&PlayerPrefs.GetInt("pik")==0)
+			{audi.volume=0;}
 			else
 			{
 				if(PlayerPrefs.HasKey("SoundVolume"))
@@ -103,9 +99,9 @@ public class ThinkingScript : MonoBehaviour
 				{
 					if(timer>0)
 					{
-						// In skip mode, finds the first pause index beyond the current chunk and
-						// sets timer to 0, which the second press checks before timed typing
-						// resumes.
+						// In skip mode, finds the first pause index beyond the current chunk, or the
+						// end when none is left, and sets timer to 0, which the second press checks
+						// before timed typing resumes.
 						for(j=0;j<pause.Length;j++)
 						{
 							if(i<pause[j])
@@ -115,6 +111,8 @@ public class ThinkingScript : MonoBehaviour
 								break;
 							}
 						}
+						if(timer>0)
+						{paused=text.Length;timer=0;}
 					}
 					if(i<paused)
 					{

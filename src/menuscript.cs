@@ -29,8 +29,8 @@ public class menuscript : MonoBehaviour
 		Settings.SetActive(!Settings.activeSelf);
 		
 		FileInfo settings = new FileInfo("theStickAlpha-remastered_Data/settings.set");
-			if (settings == null) 
-			{ settings.Create(); }
+			if (!settings.Exists) 
+			{ settings.Directory.Create(); settings.Create().Close(); }
 	}
 	public void TryPlay()
 	{
@@ -53,6 +53,7 @@ public class menuscript : MonoBehaviour
 		else
 		{
 			// Deleting and recreating the file leaves an empty save for the new game.
+			SV.Directory.Create();
 			SV.Delete();
 			SV.Create().Close();
 		}
@@ -70,7 +71,8 @@ public class menuscript : MonoBehaviour
 		Application.Quit();
 	}
 	public void SetSetting()
-	{StreamWriter Settings = new StreamWriter("theStickAlpha-remastered_Data/settings.set");
+	{Directory.CreateDirectory("theStickAlpha-remastered_Data");
+		StreamWriter Settings = new StreamWriter("theStickAlpha-remastered_Data/settings.set");
 		// Splits the slider range into quarters. For example, 0.6 falls in (0.5, 0.75] and writes
 		// "3".
 		if(Slider.value<=0.25){Settings.WriteLine("1");}

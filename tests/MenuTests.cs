@@ -87,7 +87,7 @@ public class MenuTests : SceneTest
         Assert.Equal(2, Scene);
         Assert.Equal(0, new FileInfo(saveFile).Length);
         File.WriteAllText(saveFile, "Scene 2 is Ready");
-        File.Delete(saveFile);
+        Directory.Delete(DataFolder, true);
         menu.Play();
         Assert.True(File.Exists(saveFile));
 

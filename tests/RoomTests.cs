@@ -223,6 +223,7 @@ public class RoomTests : LevelTest
         EndofLevel end = Make<EndofLevel>();
         end.ReadyScene = 7;
         end.NextScene = 3;
+        Directory.Delete(DataFolder, true);
         end.gameObject.SendMessage("OnTriggerEnter", Make<Collider>());
         Assert.Equal(3, Scene);
         Assert.Equal("Scene 7 is Ready", File.ReadAllText(Path.Combine(DataFolder, "scenes.sv")).Trim());

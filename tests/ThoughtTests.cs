@@ -126,6 +126,16 @@ public class ThoughtTests : LevelTest
         Press(KeyCode.Space);
         Assert.True(opening.room.activeSelf);
         Assert.False(opening.gameObject.activeSelf);
+
+        // A skip with no pause left runs on to the end.
+        thought = Typed<ThinkingScript>(hero, pause, "a", "b", "c");
+        ThinkingNoNeedTwilight other = Typed<ThinkingNoNeedTwilight>(null, pause, "a", "b", "c");
+        thought.starting = true;
+        Engine.Frame();
+        Press(KeyCode.Space);
+        Engine.Frames(3);
+        Assert.True(thought.finished);
+        Assert.True(other.finished);
     }
 
     [Fact]
@@ -166,7 +176,7 @@ public class ThoughtTests : LevelTest
     [Fact]
     public void ClickVolumeFollowsPikAndSoundVolume()
     {
-        foreach ((int pik, float sound, float volume) in new[] { (0, 0.3f, 0f), (-1, 0.3f, 0.3f), (1, 0.3f, 1f), (-1, -1f, 1f) })
+        foreach ((int pik, float sound, float volume) in new[] { (0, 0.3f, 0f), (-1, 0.3f, 0.3f), (1, 0.3f, 0.3f), (-1, -1f, 1f) })
         {
             Engine.Reset(4);
             PlayerPrefs.DeleteAll();
