@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 1: the console main menu (ConsosScript), driven as a player types.
+// The console main menu (ConsosScript), driven as a player types.
 public class ConsoleMenuTests : SceneTest
 {
     readonly ConsosScript menu;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13 to 15: the hidden stair (PinkieBooksScript, PinkieSecretOpening), the finale (ChoseTheWay,
+// The hidden stair (PinkieBooksScript, PinkieSecretOpening), the finale (ChoseTheWay,
 // Ressurection, TheLastScript) and the cutscenes and sound (FirstAnimScript,
 // TwilightUnwearFreeWithoutSMS, GhostEgg, ScripScript, MusicVolume).
 public class FinaleTests : LevelTest

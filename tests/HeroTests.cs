@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 4, 5 and 6: the hero walks (TwilightAnimation), the on-screen joystick (MovingControllerAndroid,
+// The hero walks (TwilightAnimation), the on-screen joystick (MovingControllerAndroid,
 // DoNotCreateJoystic, JoysticMayGo) and the flashlight (fonarscript, twilightfonaranim).
 public class HeroTests : SceneTest
 {

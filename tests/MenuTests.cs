@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 and 3: the touch main menu (ConsosAndroid) and the classic main menu (menuscript), driven
+// The touch main menu (ConsosAndroid) and the classic main menu (menuscript), driven
 // by the methods their buttons call.
 public class MenuTests : SceneTest
 {

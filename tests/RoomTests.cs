@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9 to 12: chains between interactions, rooms and doors, leaving a location, the pause menu.
+// Chains between interactions, rooms and doors, leaving a location, the pause menu.
 public class RoomTests : LevelTest
 {
     readonly Collider2D heroCollider;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 and 8: texts typed out (ThinkingScript, ThinkingNoNeedTwilight, StartingScript,
+// Texts typed out (ThinkingScript, ThinkingNoNeedTwilight, StartingScript,
 // FindingThingScript) and story items (StoryImportantThing, ActiveWhenNotActive).
 public class ThoughtTests : LevelTest
 {
