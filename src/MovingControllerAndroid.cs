@@ -43,7 +43,6 @@ public class MovingControllerAndroid : MonoBehaviour
     {
         controlPanel.transform.localPosition = new Vector3(controlPanel.transform.localPosition.x, controlPanel.transform.localPosition.y, 0);
         Vector2 PipkaPosition = controlPipka.transform.localPosition;
-        Vector2 _PipkaPosition = controlPipka.transform.position;
         controlPipka.transform.position = Vector2.MoveTowards(OriginalPosition, position, 2.7f);
         if (PipkaPosition.x < -0.2f)
         {
@@ -90,54 +89,54 @@ public class MovingControllerAndroid : MonoBehaviour
     
     void Update()
     {
-        TwilightAnimation TAP = TwilightGoing;
-        if (TAP != null)
+        TwilightAnimation twilight = TwilightGoing;
+        if (twilight != null)
         {
             if (MayGo)
             {
                 if (Input.touchCount == 0)
                 {
-                    Vector2 wordPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                    Vector2 worldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     if (Input.GetMouseButtonDown(0))
                     {
-                        InitiateJoystic(wordPosition);
+                        InitiateJoystic(worldPosition);
                     }
                     if (Input.GetMouseButton(0))
                     {
-                        MoveJoystic(wordPosition, TAP);
+                        MoveJoystic(worldPosition, twilight);
                     }
                     if (Input.GetMouseButtonUp(0))
                     {
                         controlPanel.SetActive(false);
-                        TAP.Horizontal = 0f;
-                        TAP.Vertical = 0f;
+                        twilight.Horizontal = 0f;
+                        twilight.Vertical = 0f;
                     }
                 }
                 else
                 {
                     Touch touch = Input.touches[0];
-                    Vector2 wordPosition = Camera.main.ScreenToWorldPoint(touch.position);
+                    Vector2 worldPosition = Camera.main.ScreenToWorldPoint(touch.position);
                     if (touch.phase == TouchPhase.Began)
                     {
-                        InitiateJoystic(wordPosition);
+                        InitiateJoystic(worldPosition);
                     }
                     if (touch.phase == TouchPhase.Moved)
                     {
-                        MoveJoystic(wordPosition, TAP);
+                        MoveJoystic(worldPosition, twilight);
                     }
                     if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         controlPanel.SetActive(false);
-                        TAP.Horizontal = 0f;
-                        TAP.Vertical = 0f;
+                        twilight.Horizontal = 0f;
+                        twilight.Vertical = 0f;
                     }
                 }
             }
             else
             {
                 controlPanel.SetActive(false);
-                TAP.Horizontal = 0f;
-                TAP.Vertical = 0f;
+                twilight.Horizontal = 0f;
+                twilight.Vertical = 0f;
             }
         }
         else
