@@ -26,7 +26,7 @@ public class FindingThingScript : MonoBehaviour
 
     float timer;
     bool close;
-    bool clats;
+    bool skipping;
     int i;
     int j;
     int paused;
@@ -108,7 +108,7 @@ public class FindingThingScript : MonoBehaviour
 
                 MayGo.maygo = false;
 
-                if (!clats)
+                if (!skipping)
                 {
                     if (timer > 0)
                     {
@@ -179,9 +179,9 @@ public class FindingThingScript : MonoBehaviour
 
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0))
                 {
-                    if (!clats)
+                    if (!skipping)
                     {
-                        clats = true;
+                        skipping = true;
                         timer = 1f;
 
                         if (i == text.Length - 1)
@@ -193,9 +193,9 @@ public class FindingThingScript : MonoBehaviour
 
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0))
                 {
-                    if (timer == 0f && clats)
+                    if (timer == 0f && skipping)
                     {
-                        clats = false;
+                        skipping = false;
                     }
                 }
 

@@ -25,7 +25,7 @@ public class FluttershyExitScript : MonoBehaviour
 
     float timer;
     public bool starting;
-    bool clats;
+    bool skipping;
     int i;
     int j;
     int paused;
@@ -75,7 +75,7 @@ public class FluttershyExitScript : MonoBehaviour
 
                 MayGo.maygo = false;
 
-                if (!clats)
+                if (!skipping)
                 {
                     if (timer > 0)
                     {
@@ -146,9 +146,9 @@ public class FluttershyExitScript : MonoBehaviour
 
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0))
                 {
-                    if (!clats)
+                    if (!skipping)
                     {
-                        clats = true;
+                        skipping = true;
                         timer = 1f;
 
                         if (i == text.Length - 1)
@@ -160,9 +160,9 @@ public class FluttershyExitScript : MonoBehaviour
 
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0))
                 {
-                    if (timer == 0f && clats)
+                    if (timer == 0f && skipping)
                     {
-                        clats = false;
+                        skipping = false;
                     }
                 }
 

@@ -11,7 +11,7 @@ public class StartingScript : MonoBehaviour {
     public string[] text;
     public int[] pause;
     [SerializeField] float timer;
-    bool clats;
+    bool skipping;
     int i, j;
 
     void Start() {
@@ -31,7 +31,7 @@ public class StartingScript : MonoBehaviour {
     }
 
     void Update() {
-        if (!clats) {
+        if (!skipping) {
             if (timer > 0) {
                 timer -= Time.deltaTime;
             }
@@ -60,13 +60,13 @@ public class StartingScript : MonoBehaviour {
             else timer = 0;
         }
         if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0)) {
-            if (!clats) {
-                clats = true;
+            if (!skipping) {
+                skipping = true;
                 timer = 0.1f;
             }
         }
         if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0)) {
-            if (timer == 0 && clats) {
+            if (timer == 0 && skipping) {
                 twilight.SetActive(true);
                 placetext.enabled = false;
                 room.SetActive(true);
@@ -74,7 +74,7 @@ public class StartingScript : MonoBehaviour {
                 gameObject.SetActive(false);
             }
         }
-        if (i == text.Length && !clats) {
+        if (i == text.Length && !skipping) {
             twilight.SetActive(true);
             placetext.enabled = false;
             room.SetActive(true);

@@ -22,7 +22,7 @@ public class StoryImportantThing : MonoBehaviour {
     bool trying;
     bool settingno;
     public bool starting;
-    bool clats, mistake = true;
+    bool skipping, mistake = true;
     int i, j, paused;
 
     void Start() {
@@ -85,7 +85,7 @@ public class StoryImportantThing : MonoBehaviour {
                 placetext.enabled = true;
                 Menu.SetActive(true);
                 MayGo.maygo = false;
-                if (!clats) {
+                if (!skipping) {
                     if (timer > 0) {
                         timer -= Time.deltaTime;
                     }
@@ -133,8 +133,8 @@ public class StoryImportantThing : MonoBehaviour {
                     }
                 }
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0)) {
-                    if (!clats) {
-                        clats = true;
+                    if (!skipping) {
+                        skipping = true;
                         timer = 1;
                         if (i == text.Length - 1) {
                             i = text.Length;
@@ -142,8 +142,8 @@ public class StoryImportantThing : MonoBehaviour {
                     }
                 }
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0)) {
-                    if (timer == 0 && clats) {
-                        clats = false;
+                    if (timer == 0 && skipping) {
+                        skipping = false;
                     }
                 }
                 if (i == text.Length) {

@@ -13,7 +13,7 @@ public class ThinkingNoNeedTwilight : MonoBehaviour {
     public bool starting;
     public bool finished;
     public bool DontUseSpace;
-    bool clats;
+    bool skipping;
     [HideInInspector] public int i;
     int j, paused;
 
@@ -37,7 +37,7 @@ public class ThinkingNoNeedTwilight : MonoBehaviour {
         if (!Exiting.quiting) {
             placetext.enabled = true;
             Menu.SetActive(true);
-            if (!clats) {
+            if (!skipping) {
                 if (timer > 0) {
                     timer -= Time.deltaTime;
                 }
@@ -89,8 +89,8 @@ public class ThinkingNoNeedTwilight : MonoBehaviour {
             }
             if (!DontUseSpace) {
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0)) {
-                    if (!clats) {
-                        clats = true;
+                    if (!skipping) {
+                        skipping = true;
                         timer = 1;
                         if (i == text.Length - 1) {
                             i = text.Length;
@@ -100,8 +100,8 @@ public class ThinkingNoNeedTwilight : MonoBehaviour {
             }
             if (!DontUseSpace) {
                 if (Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0)) {
-                    if (timer == 0 && clats) {
-                        clats = false;
+                    if (timer == 0 && skipping) {
+                        skipping = false;
                     }
                 }
             }

@@ -23,7 +23,7 @@ public class ThinkingScript : MonoBehaviour
 		
 		public bool starting=false;
 		public bool finished=false;
-		bool clats=false;
+		bool skipping=false;
 		
 		public string[] text;
 		/// <summary>
@@ -69,7 +69,7 @@ public class ThinkingScript : MonoBehaviour
 				Menu.SetActive(true);
 				MayGo.maygo=false;
 			
-				if(clats==false)
+				if(skipping==false)
 				{
 					if (timer>0)
 					{timer-=Time.deltaTime;}
@@ -124,9 +124,9 @@ public class ThinkingScript : MonoBehaviour
 						{if(i==clear[j]){placetext.text=string.Empty;}}
 				}
 				if(Input.GetKeyDown(KeyCode.Space)||Input.GetMouseButtonDown(0))
-				{if(!clats)
+				{if(!skipping)
 				{
-					clats=true;
+					skipping=true;
 					timer=1;
 					// One chunk before the end, a press counts as finishing, so the check below
 					// ends the thought.
@@ -134,9 +134,9 @@ public class ThinkingScript : MonoBehaviour
 					{i=text.Length;}
 				}}
 				if(Input.GetKeyDown(KeyCode.Space)||Input.GetMouseButtonDown(0))
-				{if(timer==0&&clats)
+				{if(timer==0&&skipping)
 				{
-					clats=false;
+					skipping=false;
 				}}
 				if (i==text.Length)
 				{
