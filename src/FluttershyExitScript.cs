@@ -7,7 +7,7 @@ public class FluttershyExitScript : MonoBehaviour
     public FindingThingScript MainIf;
     public GameObject Background;
     public GameObject OtherText;
-    ExitLocation Exitin2;
+    ExitLocation exitLocation;
     AudioSource audi;
     public AudioClip pik;
 
@@ -38,7 +38,7 @@ public class FluttershyExitScript : MonoBehaviour
         placetext.enabled = false;
         placetext.text = string.Empty;
 
-        Exitin2 = GetComponent<ExitLocation>();
+        exitLocation = GetComponent<ExitLocation>();
 
         if (PlayerPrefs.HasKey("pik") && PlayerPrefs.GetInt("pik") == 0)
         {
@@ -58,9 +58,9 @@ public class FluttershyExitScript : MonoBehaviour
     {
         if (MainIf.finished)
         {
-            Exitin2.fluttershy = true;
+            exitLocation.fluttershy = true;
         }
-        if (Exitin2.tryexit && Exitin2.fluttershy)
+        if (exitLocation.tryexit && exitLocation.fluttershy)
         {
             starting = true;
         }
