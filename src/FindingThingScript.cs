@@ -58,11 +58,11 @@ public class FindingThingScript : MonoBehaviour
     {
         close = true;
         Thing.SetActive(true);
-        foreach (GameObject thin in OtherThings)
+        foreach (GameObject otherThing in OtherThings)
         {
-            thin.SetActive(false);
+            otherThing.SetActive(false);
 
-            thin.GetComponent<FindingThingScript>().closed = true;
+            otherThing.GetComponent<FindingThingScript>().closed = true;
         }
     }
 
@@ -70,13 +70,13 @@ public class FindingThingScript : MonoBehaviour
     {
         close = false;
         Thing.SetActive(false);
-        foreach (GameObject thin in OtherThings)
+        foreach (GameObject otherThing in OtherThings)
         {
-            if (thin.GetComponent<FindingThingScript>().closed && !thin.GetComponent<FindingThingScript>().finished)
+            if (otherThing.GetComponent<FindingThingScript>().closed && !otherThing.GetComponent<FindingThingScript>().finished)
             {
-                thin.SetActive(true);
+                otherThing.SetActive(true);
 
-                thin.GetComponent<FindingThingScript>().closed = false;
+                otherThing.GetComponent<FindingThingScript>().closed = false;
             }
         }
     }
@@ -208,13 +208,13 @@ public class FindingThingScript : MonoBehaviour
                     Joystic.MayGo = true;
                     finished = true;
 
-                    foreach (GameObject thin in OtherThings)
+                    foreach (GameObject otherThing in OtherThings)
                     {
-                        if (thin.GetComponent<FindingThingScript>().closed && !thin.GetComponent<FindingThingScript>().finished)
+                        if (otherThing.GetComponent<FindingThingScript>().closed && !otherThing.GetComponent<FindingThingScript>().finished)
                         {
-                            thin.SetActive(true);
+                            otherThing.SetActive(true);
 
-                            thin.GetComponent<FindingThingScript>().closed = false;
+                            otherThing.GetComponent<FindingThingScript>().closed = false;
                         }
                     }
 
