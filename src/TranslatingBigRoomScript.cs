@@ -10,7 +10,7 @@ public class TranslatingBigRoomScript : MonoBehaviour
 	public GameObject Alex;
 
 	public float speed=10; public int minX; public int maxX;
-	float bigspeed;
+	float baseSpeed;
 
 	bool Enter;
 
@@ -19,7 +19,7 @@ public class TranslatingBigRoomScript : MonoBehaviour
 
 	void Start ()
 	{
-		bigspeed=speed;
+		baseSpeed=speed;
 	}
 	
 	void Update ()
@@ -49,6 +49,6 @@ public class TranslatingBigRoomScript : MonoBehaviour
 		// example, running 2 gives 1.5 times the base speed.
 		if(Alex.GetComponent<TwilightAnimation>())
 		{if(Alex.GetComponent<TwilightAnimation>().running!=0)
-		{speed=bigspeed*(Alex.GetComponent<TwilightAnimation>().running/2+0.5f);}}
+		{speed=baseSpeed*(Alex.GetComponent<TwilightAnimation>().running/2+0.5f);}}
     }
 }
