@@ -72,14 +72,14 @@ public class menuscript : MonoBehaviour
 	}
 	public void SetSetting()
 	{Directory.CreateDirectory("theStickAlpha-remastered_Data");
-		StreamWriter Settings = new StreamWriter("theStickAlpha-remastered_Data/settings.set");
+		StreamWriter settingsFile = new StreamWriter("theStickAlpha-remastered_Data/settings.set");
 		// Splits the slider range into quarters. For example, 0.6 falls in (0.5, 0.75] and writes
 		// "3".
-		if(Slider.value<=0.25){Settings.WriteLine("1");}
-		if(Slider.value>0.25&&Slider.value<=0.50){Settings.WriteLine("2");}
-		if(Slider.value>0.50&&Slider.value<=0.75){Settings.WriteLine("3");}
-		if(Slider.value>0.75&&Slider.value<=1.00){Settings.WriteLine("4");}
-		Settings.Close();
+		if(Slider.value<=0.25){settingsFile.WriteLine("1");}
+		if(Slider.value>0.25&&Slider.value<=0.50){settingsFile.WriteLine("2");}
+		if(Slider.value>0.50&&Slider.value<=0.75){settingsFile.WriteLine("3");}
+		if(Slider.value>0.75&&Slider.value<=1.00){settingsFile.WriteLine("4");}
+		settingsFile.Close();
 	}
 	void Update ()
 	{
