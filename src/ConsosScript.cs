@@ -200,13 +200,13 @@ public class ConsosScript : MonoBehaviour
                     int digit = -1;
                     if (char.IsDigit(chars[chars.Length - 1]))
                     {
-                        digit = (int)chars[chars.Length - 1] - 48;
+                        digit = chars[chars.Length - 1] - 48;
                         if (char.IsDigit(chars[chars.Length - 2]))
                         {
-                            digit = digit + ((int)chars[chars.Length - 2] - 48) * 10;
+                            digit = digit + (chars[chars.Length - 2] - 48) * 10;
                             if (char.IsDigit(chars[chars.Length - 3]))
                             {
-                                digit = digit + ((int)chars[chars.Length - 3] - 48) * 100;
+                                digit = digit + (chars[chars.Length - 3] - 48) * 100;
                                 if (char.IsDigit(chars[chars.Length - 4]))
                                 {
                                     digit = -1;
@@ -239,13 +239,13 @@ public class ConsosScript : MonoBehaviour
                     int digit = -1;
                     if (char.IsDigit(chars[chars.Length - 1]))
                     {
-                        digit = (int)chars[chars.Length - 1] - 48;
+                        digit = chars[chars.Length - 1] - 48;
                         if (char.IsDigit(chars[chars.Length - 2]))
                         {
-                            digit = digit + ((int)chars[chars.Length - 2] - 48) * 10;
+                            digit = digit + (chars[chars.Length - 2] - 48) * 10;
                             if (char.IsDigit(chars[chars.Length - 3]))
                             {
-                                digit = digit + ((int)chars[chars.Length - 3] - 48) * 100;
+                                digit = digit + (chars[chars.Length - 3] - 48) * 100;
                                 if (char.IsDigit(chars[chars.Length - 4]))
                                 {
                                     digit = -1;
@@ -309,9 +309,7 @@ public class ConsosScript : MonoBehaviour
                 Consos.text = Consos.text + "Клавиша Е -- действие (если предмет подсвечивается, нажимайте Е, чтобы взаимодействовать с ним),\n";
                 if (PlayerPrefs.HasKey("FonarKeyUp") && PlayerPrefs.HasKey("FonarKeyDown"))
                 {
-                    int key1 = PlayerPrefs.GetInt("FonarKeyUp");
-                    int key2 = PlayerPrefs.GetInt("FonarKeyDown");
-                    Consos.text = Consos.text + "Клавиши " + (KeyCode)key1 + " и " + (KeyCode)key2 + " отвечают за поворот луча фонарика \n";
+                    Consos.text = Consos.text + "Клавиши " + (KeyCode)PlayerPrefs.GetInt("FonarKeyUp") + " и " + (KeyCode)PlayerPrefs.GetInt("FonarKeyDown") + " отвечают за поворот луча фонарика \n";
                 }
                 else
                 {
